@@ -1,0 +1,9 @@
+/// <summary>
+/// Contract with an update step and a destroyed-state query.
+/// </summary>
+public interface IAIControl
+{
+    void AIUpdate();
+
+    bool isDestroyed();
+}

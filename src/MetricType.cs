@@ -1,0 +1,8 @@
+/// <summary>
+/// METER is 0 and therefore the default unit.
+/// </summary>
+public enum MetricType
+{
+    METER,
+    MILE,
+}
