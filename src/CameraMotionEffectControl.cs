@@ -19,13 +19,13 @@ public class CameraMotionEffectControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The player is looked up only after 0.5 s has accumulated. Until then the else branch
-		// runs and turns effects on.
+		// The player is looked up only after 0.5 s has accumulated. Until it is found the else
+		// branch runs and turns effects on.
 		if(!player && GameObject.FindGameObjectWithTag("Player")  && startTime>0.5f){
 			player=GameObject.FindGameObjectWithTag("Player").transform;
 			pCarControl=player.GetComponent<PlayerCarController>();			
 		}
-		else{
+		else if(!player){
 			startTime+=Time.deltaTime;
 			effectsEnabled=true;
 		}			

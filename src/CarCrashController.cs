@@ -292,8 +292,8 @@ public class CarCrashController : MonoBehaviour
         {
             if (baseCarControl.carType == CarType.PLAYER)
             {
-                //Update the player's route on nodes in chase and time trial
-                if ((GameData.CURRENT_GAME_TYPE == GameType.CHASE || GameData.CURRENT_GAME_TYPE == GameType.TIMETRIAL)
+                //Update the player's route on nodes in race and time trial
+                if ((GameData.CURRENT_GAME_TYPE == GameType.RACE || GameData.CURRENT_GAME_TYPE == GameType.TIMETRIAL)
                     && coll.transform.tag.Equals("node"))
                 {
                     if(coll.GetComponent<Node>() != null)

@@ -40,6 +40,9 @@ public class Edge : MonoBehaviour {
 			n = 0;
 			Collider[] colliders = Physics.OverlapSphere (nodeB.transform.position, newRad, layerMask);
 			n = colliders.Length; // number of colliders hit
+			if(newRad > 200){
+				break;
+			}
 			if(n < connectedNodes) {
 				continue; // increase radius and try again
 			}
@@ -52,9 +55,6 @@ public class Edge : MonoBehaviour {
 					closestTransform = c.transform;
 					smallestDistance = distance;
 				}
-			}
-			if(newRad > 200){
-				break;
 			}
 		}
 		if (closestTransform != null) {
@@ -81,6 +81,9 @@ public class Edge : MonoBehaviour {
 			n = 0;
 			Collider[] colliders = Physics.OverlapSphere (nodeA.transform.position, newRad, layerMask);
 			n = colliders.Length; // number of colliders hit
+			if(newRad > 200){
+				break;
+			}
 			if(n < connectedNodes) {
 				continue; // increase radius and try again
 			}
@@ -95,10 +98,6 @@ public class Edge : MonoBehaviour {
 			// No same-named marker yet, so demand one more hit and widen the radius again.
 			if(closestTransform==null){
 				connectedNodes++;
-			}
-
-			if(newRad > 200){
-				break;
 			}
 		}
 		if (closestTransform != null) {

@@ -215,7 +215,7 @@ public class GameoverPreparePanelOperations : MonoBehaviour {
 								}
 						}
 				} else {
-						if (GameIstatistics.raceTime > GameData.TARGET_TIME_1) {
+						if (GameIstatistics.raceTime > GameData.TARGET_TIME_3) {
 								GameIstatistics.successCash = GameData.CURRENT_REWARD_1;
 								starImage.gameObject.SetActive (true);
 								starImage.color = new Color (1.0f, 0.8f, 0.0f, 1.0f);
@@ -225,7 +225,7 @@ public class GameoverPreparePanelOperations : MonoBehaviour {
 								GameIstatistics.successCash = GameData.CURRENT_REWARD_2;
 								starImage.gameObject.SetActive (true);
 								starImage.color = new Color (0.74f, 0.43f, 0.43f, 1.0f);
-						} else if (GameIstatistics.raceTime > GameData.TARGET_TIME_3) {
+						} else if (GameIstatistics.raceTime > GameData.TARGET_TIME_1) {
 								GameIstatistics.successCash = GameData.CURRENT_REWARD_3;
 								starImage.gameObject.SetActive (true);
 								starImage.color = new Color (0.749f, 0.749f, 0.749f, 1.0f);

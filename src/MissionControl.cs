@@ -253,12 +253,12 @@ public class MissionControl : MonoBehaviour
                     {
                         if (!GameTaskList[index].isFinished)
                         {
-                            // Accumulates across calls. At DISTANCE_LEVEL 2 the slot finishes once
-                            // the running total reaches 20000 + 1000 * 2 = 22000.
+                            // Accumulates across calls until the running total reaches the shown
+                            // target.
                             GameTaskList[index].val += val;
                             // Progress changes only in memory here. It reaches PlayerPrefs only
                             // when SaveAll or GameTask.save runs.
-                            if (GameTaskList[index].val >= DISTANCE_TARGET + 1000 * DISTANCE_LEVEL)
+                            if (GameTaskList[index].val >= getTargetValueFromType(type))
                             {
                                 GameTaskList[index].isFinished = true;
                                 isNewGameTaskComplete = true;
@@ -272,7 +272,7 @@ public class MissionControl : MonoBehaviour
                         if (!GameTaskList[index].isFinished)
                         {
                             GameTaskList[index].val = val;
-                            if (GameTaskList[index].val >= DISTANCE_INGAME_TARGET + 250 * DISTANCE_INGAME_LEVEL)
+                            if (GameTaskList[index].val >= getTargetValueFromType(type))
                             {
                                 GameTaskList[index].isFinished = true;
                                 isNewGameTaskComplete = true;
@@ -286,7 +286,7 @@ public class MissionControl : MonoBehaviour
                         if (!GameTaskList[index].isFinished)
                         {
                             GameTaskList[index].val += val;
-                            if (GameTaskList[index].val >= DISTANCE_WITHOUTHIT_INGAME_TARGET + 50 * DISTANCE_WITHOUTHIT_INGAME_LEVEL)
+                            if (GameTaskList[index].val >= getTargetValueFromType(type))
                             {
                                 GameTaskList[index].isFinished = true;
                                 isNewGameTaskComplete = true;
@@ -300,7 +300,7 @@ public class MissionControl : MonoBehaviour
                         if (!GameTaskList[index].isFinished)
                         {
                             GameTaskList[index].val += val;
-                            if (GameTaskList[index].val >= HIT_TO_RIVAL_TARGET + 3 * HIT_TO_RIVAL_LEVEL)
+                            if (GameTaskList[index].val >= getTargetValueFromType(type))
                             {
                                 GameTaskList[index].isFinished = true;
                                 isNewGameTaskComplete = true;
@@ -314,8 +314,7 @@ public class MissionControl : MonoBehaviour
                         if (!GameTaskList[index].isFinished)
                         {
                             GameTaskList[index].val = val;
-                            // At level 3 this threshold is 100 + 10 * 3 = 130.
-                            if (GameTaskList[index].val >= COLLECT_CASH_INGANE_TARGET + JUMP_TARGET * COLLECT_CASH_INGANE_LEVEL)
+                            if (GameTaskList[index].val >= getTargetValueFromType(type))
                             {
                                 GameTaskList[index].isFinished = true;
                                 isNewGameTaskComplete = true;
@@ -329,8 +328,7 @@ public class MissionControl : MonoBehaviour
                         if (!GameTaskList[index].isFinished)
                         {
                             GameTaskList[index].val += val;
-                            // At level 2 this threshold is 2500 + 100 * 2 = 2700.
-                            if (GameTaskList[index].val >= COLLECT_CASH_TARGET + COLLECT_CASH_INGANE_TARGET * COLLECT_CASH_LEVEL)
+                            if (GameTaskList[index].val >= getTargetValueFromType(type))
                             {
                                 GameTaskList[index].isFinished = true;
                                 isNewGameTaskComplete = true;
@@ -386,7 +384,7 @@ public class MissionControl : MonoBehaviour
                         if (!GameTaskList[index].isFinished)
                         {
                             GameTaskList[index].val += val;
-                            if (GameTaskList[index].val >= JUMP_TARGET + 2 * JUMP_LEVEL)
+                            if (GameTaskList[index].val >= getTargetValueFromType(type))
                             {
                                 GameTaskList[index].isFinished = true;
                                 isNewGameTaskComplete = true;
@@ -728,12 +726,12 @@ public class MissionControl : MonoBehaviour
                 break;
             case GameTaskTypes.DRIFTDISTANCE:
                 {
-                    text = TextLocalization.Get("drift_distance").Replace("[[X km]]", " " + target + " ").Replace("[[Y]]", " " + GameData.GetDistanceString(val) + " ");
+                    text = TextLocalization.Get("drift_distance").Replace("[[X km]]", " " + GameData.GetDistanceString(target) + " ").Replace("[[Y]]", " " + GameData.GetDistanceString(val) + " ");
                 }
                 break;
             case GameTaskTypes.DRIFTDISTANCE_INGAME:
                 {
-                    text = TextLocalization.Get("drift_distance_ingame").Replace("[[X km]]", " " + target + " ");
+                    text = TextLocalization.Get("drift_distance_ingame").Replace("[[X km]]", " " + GameData.GetDistanceString(target) + " ");
                 }
                 break;
             case GameTaskTypes.ESCAPE_COP:

@@ -255,7 +255,7 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 		{
 			throttle = -1f;
 		}
-		if (GameData.CURRENT_STEERING_TYPE == GameData.STEERING_TYPE.TILT)
+		if (GameData.CURRENT_STEERING_TYPE == SteeringType.TILT)
 		{
 			// With sensitivity 0, a tilt of 0.1 gives steer 0.5.
 			steer = Mathf.Clamp(Input.acceleration.x * (5f + GameData.tiltSens), -1f, 1f);

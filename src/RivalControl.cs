@@ -37,10 +37,10 @@ public class RivalControl : BaseAIControl,IAIControl,ICarControl
 
 		routeManager = GameObject.Find ("routeManager").GetComponent<RouteManager> ();
 
-		// Only free ride sets a route target here. Interceptor mode needs
+		// Every mode but interceptor sets a route target here. Interceptor mode needs
 		// setCurrentRoadMarkerValues called before the first target is reached, because
 		// checkForNewTarget2 reads currentRoadMarker.
-		if (GameData.CURRENT_GAME_TYPE == GameType.FREE_RIDE) {
+		if (GameData.CURRENT_GAME_TYPE != GameType.INTERCEPTOR) {
 			currentTarget = routeManager.currentRouteList [1].getPosition ();
 			currentTargetIndex = 1;
 		}

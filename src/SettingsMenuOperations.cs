@@ -335,13 +335,14 @@ public class SettingsMenuOperations : MonoBehaviour {
 				isGfxChanged = false;
 				// Called after the new quality level is set, so it runs under that level.
 				selectCarMenuOps.changeCar();
-				GameData.trackEvent("GFX QUALITY (" + trackParam, "CHANGED", string.Empty, 1);
+				GameData.trackEvent("GFX QUALITY (" + trackParam + ")", "CHANGED", string.Empty, 1);
 
 			}
 
 			closeDialogObj.GetComponent<Animator>().SetBool("isEnabled",false);
 			GetComponent<Animator>().SetBool("isEnabled",false);
 			mainMenuObj.GetComponent<Animator>().SetBool("isEnabled",true);
+			GameData.CURRENT_GAME_STATE = GameState.MAINMENU;
 
 		}
 
