@@ -1,0 +1,36 @@
+// Stand-in for Unity's Renderer: draws nothing; keeps enabled, its materials and its world bounds (set by the player).
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material sharedMaterial;
+		public Bounds bounds;
+
+		// Reading material gives this renderer its own copy of the shared material once, as Unity does.
+		public Material material
+		{
+			get
+			{
+				if (sharedMaterial == null || (object)sharedMaterial.owner != this)
+				{
+					sharedMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
+					sharedMaterial.owner = this;
+				}
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; }
+		}
+
+		public Material[] sharedMaterials
+		{
+			get { return sharedMaterial != null ? new Material[] { sharedMaterial } : new Material[0]; }
+			set { sharedMaterial = value.Length > 0 ? value[0] : null; }
+		}
+		public Material[] materials
+		{
+			get { return sharedMaterial != null ? new Material[] { material } : new Material[0]; }
+			set { sharedMaterials = value; }
+		}
+	}
+}

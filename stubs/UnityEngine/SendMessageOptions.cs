@@ -1,0 +1,5 @@
+// Stand-in for Unity's SendMessageOptions.
+namespace UnityEngine
+{
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+}

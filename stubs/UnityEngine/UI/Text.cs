@@ -1,0 +1,9 @@
+// Stand-in for Unity's UI Text: shows nothing; keeps its text and style.
+namespace UnityEngine.UI
+{
+	public class Text : Graphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+	}
+}

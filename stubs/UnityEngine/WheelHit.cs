@@ -1,0 +1,15 @@
+// Stand-in for Unity's WheelHit: where a wheel touches the ground (no slip here).
+namespace UnityEngine
+{
+	public struct WheelHit
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public Vector3 forwardDir;
+		public Vector3 sidewaysDir;
+		public float force;
+		public float forwardSlip;
+		public float sidewaysSlip;
+		public Collider collider;
+	}
+}
