@@ -26,5 +26,21 @@ public class DailyRewardControl : MonoBehaviour
 
     void checkReward()
     {
+        string today = System.DateTime.Now.ToString("yyyy-MM-dd");
+        // The last claim's "yyyy-MM-dd"; its first seven characters are the month.
+        string lastClaim = PlayerPrefs.GetString("DAILY_REWARD_DATE", string.Empty);
+        if (lastClaim.Equals(today))
+        {
+            content.SetActive(false);
+            return;
+        }
+        bool isMonthly = lastClaim.Length > 0 && !lastClaim.StartsWith(today.Substring(0, 7));
+        int reward = isMonthly ? 2500 : 500;
+        PlayerPrefs.SetString("DAILY_REWARD_DATE", today);
+        GameData.addCredit(reward);
+        dailyTitle.gameObject.SetActive(!isMonthly);
+        monthlyTitle.gameObject.SetActive(isMonthly);
+        creditText.text = reward.ToString();
+        content.SetActive(true);
     }
 }

@@ -83,6 +83,7 @@ public class GameoverPreparePanelOperations : MonoBehaviour {
 				// Cash and mission checks run after the prepare methods, which set successCash for
 				// the result.
 				GameIstatistics.checkCollectCash ();
+				GameIstatistics.checkGameFigures ();
 		
 				// When every task is finished, the level goes up and the tasks are raised and
 				// rebuilt in that order, so updateTasks sees the new level.
@@ -134,10 +135,12 @@ public class GameoverPreparePanelOperations : MonoBehaviour {
 								updateSpawnPoint ();
 								if (GameData.CURRENT_GAME_TYPE == GameType.TIMETRIAL) {
 										MissionControl.CheckGameTask (GameTaskTypes.TIMETRIAL, 1);
+										RetantionControl.checkRetantionMission (GameTaskTypes.TIMETRIAL);
 										if (GameData.isSocialEnabled && GameData.CURRENT_GAME_DIFICULTY == GameDifficulty.HARD)
 												PlayGameServices.unlockAchievement ("ACHIEVEMENT_ID_TIMETRIAL_HARD", true);
 								} else {
 										MissionControl.CheckGameTask (GameTaskTypes.INTERCEPTION, 1);
+										RetantionControl.checkRetantionMission (GameTaskTypes.INTERCEPTION);
 										if (GameData.isSocialEnabled && GameData.CURRENT_GAME_DIFICULTY == GameDifficulty.HARD)
 												PlayGameServices.unlockAchievement ("ACHIEVEMENT_ID_INTERCEPTOR_HARD", true);
 								}
@@ -262,6 +265,7 @@ public class GameoverPreparePanelOperations : MonoBehaviour {
 								starImage.color = new Color (1.0f, 0.8f, 0.0f, 1.0f);
 								updateSpawnPoint ();
 								MissionControl.CheckGameTask (GameTaskTypes.RACE_1ST_FINISH, 1);
+								RetantionControl.checkRetantionMission (GameTaskTypes.RACE_1ST_FINISH);
 								if (GameData.CURRENT_GAME_DIFICULTY == GameDifficulty.HARD && GameData.isSocialEnabled)
 										PlayGameServices.unlockAchievement ("ACHIEVEMENT_ID_RACE_HARD", true);
 						} else if (GameIstatistics.racePosition == 2) {
