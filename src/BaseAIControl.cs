@@ -78,9 +78,6 @@ public abstract class BaseAIControl : MonoBehaviour
 	{
 		trans = transform;
 		_rigidbody = rigidbody;
-		// A route follower that gets no target reaches this one at once and moves on to the
-		// next route point.
-		currentTarget = trans.position;
 	}
 
 	/// <summary>

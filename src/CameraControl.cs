@@ -97,9 +97,6 @@ public class CameraControl : MonoBehaviour
 			case GameType.RACE:
 				for (int i = 1; i < 4; i++) {
 					racers [i] = spawnCar (rivalPrefab, startPos + startRot * gridOffsets [i - 1], startRot, "rival", CarType.RIVAL, i);
-					RivalControl rivalControl = racers [i].GetComponent<RivalControl> ();
-					rivalControl.currentTarget = path [1].getPosition ();
-					rivalControl.currentTargetIndex = 1;
 				}
 				racerCount = 4;
 				spawnPolice (startPos, startRot);
