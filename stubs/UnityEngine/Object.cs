@@ -51,7 +51,7 @@ namespace UnityEngine
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in Engine.objects)
 			{
-				if (!go.activeInHierarchy) continue;
+				if (go.destroyed || !go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
 			}
