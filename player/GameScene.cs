@@ -31,6 +31,7 @@ public static class GameScene
 		cam.AddComponent<Camera>();
 		CameraMotionEffectControl effects = cam.AddComponent<CameraMotionEffectControl>();
 		effects.avatarCamera = Build.Camera("AvatarCamera", cam.transform, cam.transform.position);
+		effects.roadShakeIntensity = 0.001f;
 		CameraControl control = cam.AddComponent<CameraControl>();
 		control.carPrefabs = Prefabs.cars;
 		control.rivalPrefab = Prefabs.rival;

@@ -43,8 +43,11 @@ public abstract class GameTest : IDisposable
 		PlayGameServices.signOut();
 		FB.Logout();
 		MultiPlayerHelper.cancelMultiplayer();
+		MultiPlayerHelper.currentInterceptorAs = MultiPlayerHelper.INTERCEPTOR_AS_RIVAL;
 		PoliceControl.currentActivePoliceCount = 0;
+		TextLocalization.SelectLanguage(LanguageType.English.ToString());
 		Scenes.RegisterAll();
+		Engine.logLines.Clear();
 	}
 
 	public void Dispose()

@@ -197,6 +197,8 @@ public class ResultRuleTests : GameTest
 		Assert.Equal(1, GameData.PatternIndex);
 		Assert.Equal(1, GameData.PatternCount);
 		Assert.Equal(4, LogCount("[android] saveMoment"));
+		// The last game over offered Kiip, which had no reward: the fallback panel shows.
+		Assert.Contains("No reward today", Run("show"));
 
 		GameData.buyedCredit = 100;
 		GameOver(0);
