@@ -4,6 +4,4 @@ using UnityEngine;
 public class EasyFontTextMesh : MonoBehaviour
 {
 	public string Text = "";
-	public Color FontColorTop = Color.white;
-	public Color FontColorBottom = Color.white;
 }

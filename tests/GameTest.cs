@@ -40,8 +40,7 @@ public abstract class GameTest : IDisposable
 		for (int i = 0; i < spawnTypes.Length; i++) {
 			LocationData.spawnPoints[i] = new LocationData.SpawnPoint(i, spawnTypes[i], LocationData.spawnPoints[i].distance);
 		}
-		PlayGameServices.signOut();
-		FB.Logout();
+		FB.IsLoggedIn = false;
 		MultiPlayerHelper.cancelMultiplayer();
 		MultiPlayerHelper.currentInterceptorAs = MultiPlayerHelper.INTERCEPTOR_AS_RIVAL;
 		PoliceControl.currentActivePoliceCount = 0;

@@ -6,13 +6,11 @@ namespace Facebook
 {
 	public static class FB
 	{
-		public static bool IsInitialized;
 		public static bool IsLoggedIn;
 
 		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
 		{
 			Debug.Log("[facebook] init");
-			IsInitialized = true;
 			if (onInitComplete != null) onInitComplete();
 		}
 
@@ -26,12 +24,6 @@ namespace Facebook
 			Debug.Log("[facebook] login " + scope);
 			IsLoggedIn = true;
 			if (callback != null) callback(new FBResult("{\"is_logged_in\":true}"));
-		}
-
-		public static void Logout()
-		{
-			Debug.Log("[facebook] logout");
-			IsLoggedIn = false;
 		}
 
 		public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "",

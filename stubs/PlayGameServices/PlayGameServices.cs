@@ -17,21 +17,11 @@ public static class PlayGameServices
 	public static Dictionary<string, long> scores = new Dictionary<string, long>();
 	public static Dictionary<string, bool> achievements = new Dictionary<string, bool>();
 	public static Dictionary<string, int> achievementSteps = new Dictionary<string, int>();
-	static bool signedIn;
 
 	public static void authenticate()
 	{
 		Debug.Log("[pgs] authenticate");
-		signedIn = true;
 		if (authenticationSucceededEvent != null) authenticationSucceededEvent(localPlayerId);
-	}
-
-	public static bool isSignedIn() { return signedIn; }
-
-	public static void signOut()
-	{
-		Debug.Log("[pgs] signOut");
-		signedIn = false;
 	}
 
 	public static void showLeaderboards() { Debug.Log("[pgs] showLeaderboards"); }

@@ -29,10 +29,6 @@ namespace UnityEngine
 		public bool GetBool(string name) { object v; return values.TryGetValue(name, out v) && v is bool && (bool)v; }
 		public void SetFloat(string name, float value) { values[name] = value; }
 		public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public void SetInteger(string name, int value) { values[name] = value; }
-		public int GetInteger(string name) { object v; return values.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-		public void SetTrigger(string name) { values[name] = true; }
-		public void ResetTrigger(string name) { values.Remove(name); }
 		public void Play(string stateName) { playedState = stateName; }
 	}
 }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		public static bool isEditor { get { return false; } }
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
 

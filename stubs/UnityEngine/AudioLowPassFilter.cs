@@ -4,6 +4,5 @@ namespace UnityEngine
 	public class AudioLowPassFilter : Behaviour
 	{
 		public float cutoffFrequency = 5000f;
-		public float lowpassResonanceQ = 1f;
 	}
 }

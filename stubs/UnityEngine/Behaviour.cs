@@ -15,6 +15,5 @@ namespace UnityEngine
 				Engine.Refresh(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return live; } }
 	}
 }

@@ -11,9 +11,6 @@ namespace UnityEngine
 		public float depth;
 		public float aspect = 16f / 9f;
 		public bool orthographic;
-		public float orthographicSize = 5f;
-		public int cullingMask = -1;
-		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		bool customProjection;
 		Matrix4x4 customProjectionMatrix;
 

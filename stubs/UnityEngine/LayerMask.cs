@@ -22,12 +22,5 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int m) { return new LayerMask { mask = m }; }
 
 		public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
-		public static string LayerToName(int layer) { return names[layer] ?? ""; }
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
-		}
 	}
 }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
 		public float range = 10f;
 		public Color color = Color.white;
 	}

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public List<Vector3> positions = new List<Vector3>();
-		public bool useWorldSpace = true;
 		public float startWidth = 1f, endWidth = 1f;
 		public Color startColor = Color.white, endColor = Color.white;
 
@@ -16,7 +15,5 @@ namespace UnityEngine
 			while (positions.Count < count) positions.Add(Vector3.zero);
 		}
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 	}
 }

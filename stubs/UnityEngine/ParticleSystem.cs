@@ -6,8 +6,6 @@ namespace UnityEngine
 		public bool enableEmission = true;
 		public float emissionRate = 10f;
 		public float startLifetime = 5f;
-		public float startSize = 1f;
-		public float startSpeed = 5f;
 		public Color startColor = Color.white;
 		public bool loop = true;
 		public bool playOnAwake = true;
@@ -19,6 +17,5 @@ namespace UnityEngine
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
 		public void Clear() { }
-		public void Emit(int count) { emitted += count; }
 	}
 }

@@ -4,14 +4,8 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		static int currentSeed;
 
-		public static int seed
-		{
-			get { return currentSeed; }
-			set { InitState(value); }
-		}
-		public static void InitState(int newSeed) { currentSeed = newSeed; rng = new System.Random(newSeed); }
+		public static void InitState(int newSeed) { rng = new System.Random(newSeed); }
 
 		public static float value { get { return (float)(rng.Next(0, 16777217) / 16777216.0); } }
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
@@ -25,15 +19,6 @@ namespace UnityEngine
 			{
 				Vector3 v;
 				do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-				return v;
-			}
-		}
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				Vector2 v;
-				do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
 				return v;
 			}
 		}

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public float angularDrag = 0.05f;
 		public float maxAngularVelocity = 7f;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public CollisionDetectionMode collisionDetectionMode;
 
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float time { get { return (float)now; } }
-		public static float timeSinceLevelLoad { get { return (float)(now - levelLoadTime); } }
 
 		internal static void Reset()
 		{

@@ -8,8 +8,6 @@ namespace UnityEngine
 		public Vector3 forwardDir;
 		public Vector3 sidewaysDir;
 		public float force;
-		public float forwardSlip;
-		public float sidewaysSlip;
 		public Collider collider;
 	}
 }

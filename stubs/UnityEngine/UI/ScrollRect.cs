@@ -5,7 +5,5 @@ namespace UnityEngine.UI
 	{
 		public Vector2 normalizedPosition;
 
-		public float horizontalNormalizedPosition { get { return normalizedPosition.x; } set { normalizedPosition.x = value; } }
-		public float verticalNormalizedPosition { get { return normalizedPosition.y; } set { normalizedPosition.y = value; } }
 	}
 }
