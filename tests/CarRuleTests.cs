@@ -11,10 +11,8 @@ public class CarRuleTests : GameTest
 
 	void StartEvent(GameType type, int spawn)
 	{
-		GameData.CURRENT_GAME_TYPE = type;
-		GameData.SPAWN_INDEX = spawn;
 		PlayerPrefs.SetInt("IsHelpShowed", 1);
-		Load(GameScenes.GAME);
+		LoadEvent(type, spawn);
 		Engine.Step();
 		player = GameObject.FindGameObjectWithTag("Player").GetComponent<BaseCarControl>();
 	}
@@ -22,11 +20,6 @@ public class CarRuleTests : GameTest
 	void Play()
 	{
 		Run("click StartRace", "frames 160");
-	}
-
-	static BaseCarControl Car(string tag)
-	{
-		return GameObject.FindGameObjectWithTag(tag).GetComponent<BaseCarControl>();
 	}
 
 	// A head-on hit of `car` by `other` at `speed` (50 gives the full crash factor 1); the car's

@@ -10,27 +10,9 @@ public class GameJobTests : GameTest
 	// The event as the event info screen leaves it, then the game scene.
 	void StartEvent(GameType type, int spawn, bool helpShown)
 	{
-		GameData.CURRENT_GAME_TYPE = type;
-		GameData.SPAWN_INDEX = spawn;
-		GameData.TARGET_TIME_1 = 60f;
-		GameData.TARGET_TIME_2 = 75f;
-		GameData.TARGET_TIME_3 = 90f;
-		GameData.CURRENT_REWARD_1 = 1000;
-		GameData.CURRENT_REWARD_2 = 500;
-		GameData.CURRENT_REWARD_3 = 250;
 		PlayerCarController.nitroFuelVal = 1f;
 		PlayerPrefs.SetInt("IsHelpShowed", helpShown ? 1 : 0);
-		Load(GameScenes.GAME);
-	}
-
-	static BaseCarControl Car(string tag)
-	{
-		return GameObject.FindGameObjectWithTag(tag).GetComponent<BaseCarControl>();
-	}
-
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<Text>().text;
+		LoadEvent(type, spawn);
 	}
 
 	// Job 13: the menu's upgrade reaches the car; route, finish, rivals and police by mode; the
@@ -98,13 +80,13 @@ public class GameJobTests : GameTest
 		Assert.True(heading > 2f && heading < 90f, "heading " + heading);
 
 		Run("frames 10");
-		Assert.NotEqual("0", Text("Speed"));
-		Assert.Equal("km/h", Text("SpeedUnit"));
-		Assert.Equal("1", Text("Gear"));
-		Assert.EndsWith(" m", Text("Distance"));
-		Assert.Equal("01:00", Text("TargetTime"));
-		Assert.StartsWith("00:0", Text("CurrentTime"));
-		Assert.Equal(GameIstatistics.getEarnedCash().ToString(), Text("Cash"));
+		Assert.NotEqual("0", TextOf("Speed"));
+		Assert.Equal("km/h", TextOf("SpeedUnit"));
+		Assert.Equal("1", TextOf("Gear"));
+		Assert.EndsWith(" m", TextOf("Distance"));
+		Assert.Equal("01:00", TextOf("TargetTime"));
+		Assert.StartsWith("00:0", TextOf("CurrentTime"));
+		Assert.Equal(GameIstatistics.getEarnedCash().ToString(), TextOf("Cash"));
 	}
 
 	// Job 14: the keyboard, camera views, the help panel once, pause in single and the abort
@@ -254,7 +236,7 @@ public class GameJobTests : GameTest
 
 		Assert.Equal(GameState.GAMOVERPREPARE, GameData.CURRENT_GAME_STATE);
 		Assert.Contains("[ResultPanel] 00:0", Run("show"));
-		Assert.Equal("1000", Text("Prize"));
+		Assert.Equal("1000", TextOf("Prize"));
 		Assert.Equal(GameType.INTERCEPTOR, LocationData.spawnPoints[1].type);
 		Assert.Equal(GameDifficulty.MEDIUM, LocationData.spawnPoints[1].timeTrialDifficulty);
 		Assert.Equal((int)GameType.INTERCEPTOR, PlayerPrefs.GetInt("SpawnPoint1_type"));
@@ -278,7 +260,7 @@ public class GameJobTests : GameTest
 		StartEvent(GameType.TIMETRIAL, 1, true);
 		GameData.TARGET_TIME_1 = GameData.TARGET_TIME_2 = GameData.TARGET_TIME_3 = 1f;
 		Run("click StartRace", "frames 160", "key W 100", "call Car0(Clone) Transform set_position 0,0,760", "key W 80");
-		Assert.Equal("TIMEOUT", Text("Result"));
+		Assert.Equal("TIMEOUT", TextOf("Result"));
 		Run("click Continue", "frames 100");
 		int earned = GameIstatistics.getEarnedCash();
 		Assert.Equal(500 + earned, GameData.credit);
@@ -298,7 +280,7 @@ public class GameJobTests : GameTest
 		Assert.True(Logged("[pgs] submitScore YOUR_LEADERBOARD_ID_TIME_TRIAL " + earned));
 		Assert.Equal(2, LogCount("[android] showAd("));
 		Run("frames 10");
-		Assert.NotEqual(earned.ToString(), Text("EarnedCashRowValue"));
+		Assert.NotEqual(earned.ToString(), TextOf("EarnedCashRowValue"));
 		Run("frames 200");
 		string shown = Run("show");
 		Assert.Contains("Distance | " + GameData.GetDistanceString(GameIstatistics.distance) + " | High speed", shown);

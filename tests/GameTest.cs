@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Facebook;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The game keeps its state in statics and the engine has one scene at a time.
@@ -89,5 +90,40 @@ public abstract class GameTest : IDisposable
 	protected T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	protected string TextOf(string name)
+	{
+		return Find<Text>(name).text;
+	}
+
+	/// <summary>
+	/// A panel the menus show and hide through its Animator's "isEnabled".
+	/// </summary>
+	protected bool Shown(string panel)
+	{
+		return Find<Animator>(panel).GetBool("isEnabled");
+	}
+
+	protected static BaseCarControl Car(string tag)
+	{
+		return GameObject.FindGameObjectWithTag(tag).GetComponent<BaseCarControl>();
+	}
+
+	/// <summary>
+	/// The event as the event info screen leaves it (targets 60, 75 and 90 s; rewards 1000, 500
+	/// and 250), then the game scene.
+	/// </summary>
+	protected void LoadEvent(GameType type, int spawn)
+	{
+		GameData.CURRENT_GAME_TYPE = type;
+		GameData.SPAWN_INDEX = spawn;
+		GameData.TARGET_TIME_1 = 60f;
+		GameData.TARGET_TIME_2 = 75f;
+		GameData.TARGET_TIME_3 = 90f;
+		GameData.CURRENT_REWARD_1 = 1000;
+		GameData.CURRENT_REWARD_2 = 500;
+		GameData.CURRENT_REWARD_3 = 250;
+		Load(GameScenes.GAME);
 	}
 }

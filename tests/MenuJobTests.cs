@@ -9,16 +9,6 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class MenuJobTests : GameTest
 {
-	bool Shown(string panel)
-	{
-		return Find<Animator>(panel).GetBool("isEnabled");
-	}
-
-	string TextOf(string name)
-	{
-		return Find<Text>(name).text;
-	}
-
 	void ToLocationList()
 	{
 		Load(GameScenes.MAINMENU);

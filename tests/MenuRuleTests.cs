@@ -10,16 +10,6 @@ using Xunit;
 /// </summary>
 public class MenuRuleTests : GameTest
 {
-	bool Shown(string panel)
-	{
-		return Find<Animator>(panel).GetBool("isEnabled");
-	}
-
-	string TextOf(string name)
-	{
-		return Find<Text>(name).text;
-	}
-
 	// Settings (job 6): units and steering flip, graphics cycles both ways and is only applied by save, languages by index.
 	[Fact]
 	public void SettingsCycleUnitsSteeringGraphicsAndLanguage()

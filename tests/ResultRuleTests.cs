@@ -21,15 +21,8 @@ public class ResultRuleTests : GameTest
 
 	void StartEvent(GameType type, GameMode mode)
 	{
-		GameData.CURRENT_GAME_TYPE = type;
 		GameData.CURRENT_GAME_MODE = mode;
-		GameData.TARGET_TIME_1 = 60f;
-		GameData.TARGET_TIME_2 = 75f;
-		GameData.TARGET_TIME_3 = 90f;
-		GameData.CURRENT_REWARD_1 = 1000;
-		GameData.CURRENT_REWARD_2 = 500;
-		GameData.CURRENT_REWARD_3 = 250;
-		Load(GameScenes.GAME);
+		LoadEvent(type, 0);
 		CameraControl control = Find<CameraControl>("MainCamera");
 		resultPanel = control.gameoverPreparePanel;
 		gameOverPanel = control.gameoverPanel;
@@ -44,13 +37,8 @@ public class ResultRuleTests : GameTest
 		GameObject.FindGameObjectWithTag("Player").GetComponent<BaseCarControl>().health = health;
 		resultPanel.SetActive(false);
 		resultPanel.SetActive(true);
-		string shown = Text("Result") + " " + Text("Prize") + " " + Text("Winner");
+		string shown = TextOf("Result") + " " + TextOf("Prize") + " " + TextOf("Winner");
 		return shown.Trim();
-	}
-
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<Text>().text;
 	}
 
 	// Race places 1-4 pay rewards 1-3 (place 4 nothing); a wreck pays nothing; in multiplayer only
