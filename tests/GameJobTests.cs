@@ -113,6 +113,10 @@ public class GameJobTests : GameTest
 		Assert.True(car.transform.position.z > 20f);
 		Run("key W+D 10");
 		Assert.InRange(car.transform.eulerAngles.y, 2f, 180f);
+		// The handbrake at speed drifts: smoke and skid marks on the road.
+		Run("press HANDBRAKE 5");
+		Assert.True(CarDriftEffectControl.isDrifting);
+		Assert.True(car.GetComponent<PlayerCarController>().wheels[2].skidMark.activeSelf);
 
 		Run("click Pause", "frames 1");
 		Assert.Equal(GameState.PAUSE, GameData.CURRENT_GAME_STATE);
@@ -211,7 +215,8 @@ public class GameJobTests : GameTest
 		foreach (AudioSource source in car.GetComponents<AudioSource>()) {
 			sounds += source.playOneShotCount > 0 ? source.lastOneShotClip.name : "";
 		}
-		Assert.Matches("^Sounds/(hard|light)Crash$", sounds);
+		// The clip of the crash type CarCrashController set: 0 hard, 1 light.
+		Assert.Equal(PlayerCarSoundController.crashType == 0 ? "Sounds/hardCrash" : "Sounds/lightCrash", sounds);
 
 		CameraMotionEffectControl effects = Find<CameraMotionEffectControl>("MainCamera");
 		Camera cam = effects.GetComponent<Camera>();
@@ -220,6 +225,35 @@ public class GameJobTests : GameTest
 		cam.fieldOfView = 60f;
 		Run("call Car0(Clone) Transform set_position 0,0,300", "key W 30");
 		Assert.Equal(60f, cam.fieldOfView);
+	}
+
+	// Job 16: the destructable barrier comes loose and goes, the tunnel is known, the interior
+	// cracks by health and a hit rival's health bar shows.
+	[Fact]
+	public void Crashes_DestructableTunnelCracksAndHealthBar()
+	{
+		StartEvent(GameType.RACE, 0, true);
+		Run("click StartRace", "frames 160");
+		GameObject barrier = GameObject.Find("Barrier");
+		Run("call Car0(Clone) Transform set_position -4,0,196", "key W 40");
+		Assert.NotNull(barrier.GetComponent<Rigidbody>());
+		Run("frames 220");
+		Assert.False(barrier);
+
+		Run("call Car0(Clone) Transform set_position 0,0,600", "frames 2");
+		Assert.True(BaseCarControl.isInTunnel);
+		Run("call Car0(Clone) Transform set_position 0,0,700", "frames 2");
+		Assert.False(BaseCarControl.isInTunnel);
+
+		Car("Player").health = 0.4f;
+		Run("frames 1");
+		Assert.True(GameObject.Find("Crack0") && GameObject.Find("Crack1") && GameObject.Find("Crack3"));
+		Assert.Null(GameObject.Find("Crack2"));
+
+		BaseCarControl rival = Car("rival");
+		rival.health = 0.6f;
+		Run("frames 1");
+		Assert.Equal("HEALTH %60", rival.GetComponentInChildren<EasyFontTextMesh>().Text);
 	}
 
 	// Job 17: a won time trial: the result, the point advances and its difficulty rises, the
