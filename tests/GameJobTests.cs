@@ -46,6 +46,12 @@ public class GameJobTests : GameTest
 		Assert.Contains("[InGamePanel]", shown);
 		Assert.Equal(GameState.PLAY, GameData.CURRENT_GAME_STATE);
 
+		// The place by the distance to the finish: first near it, last far behind the rivals.
+		Run("call Car0(Clone) Transform set_position 300,0,790", "frames 1");
+		Assert.Equal(1, GameIstatistics.racePosition);
+		Run("call Car0(Clone) Transform set_position 0,0,-50", "frames 1");
+		Assert.Equal(4, GameIstatistics.racePosition);
+
 		// A time trial brings the police only, an interceptor the target only.
 		StartEvent(GameType.TIMETRIAL, 1, true);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("rival"));

@@ -102,6 +102,12 @@ public class ResultRuleTests : GameTest
 		Assert.Equal("BUSTED 0", Result(50f, 1, 1f));
 		Assert.False(GameoverPreparePanelOperations.isSpawnUpdated);
 		Assert.Equal(GameType.INTERCEPTOR, LocationData.spawnPoints[2].type);
+
+		// An opponent still in the game is told once, by state 0, that this side has ended.
+		MultiPlayerHelper.MP_OTHER_CURRENT_STATE = MultiPlayerHelper.MP_STATE_READY;
+		Result(80f, 1, 1f);
+		Result(80f, 1, 1f);
+		Assert.Equal(1, LogCount("[pgs] sendReliableRealTimeMessageToAll 0;"));
 	}
 
 	// A top result moves the point on RACE -> TIMETRIAL -> INTERCEPTOR -> RACE, raising the
