@@ -6,17 +6,4 @@ using UnityEngine;
 public class HeliControl : MonoBehaviour
 {
 	public static int currentHeliCount;
-
-	void Start()
-	{
-		currentHeliCount++;
-	}
-
-	void OnDestroy()
-	{
-		if (currentHeliCount > 0)
-		{
-			currentHeliCount--;
-		}
-	}
 }

@@ -565,9 +565,9 @@ public class MissionControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Used for the description text. The level step here is set per case. For example, JUMP at
-    /// level 2 gives 10 + 5 * 2 = 20, DISTANCE at level 1 gives 20000 + 2000 = 22000. Types with no
-    /// case return 0.
+    /// The target shown in the description text and reached by CheckGameTask. The level step here
+    /// is set per case. For example, JUMP at level 2 gives 10 + 5 * 2 = 20, DISTANCE at level 1
+    /// gives 20000 + 2000 = 22000. Types with no case return 0.
     /// </summary>
     public static int getTargetValueFromType(GameTaskTypes type)
     {
