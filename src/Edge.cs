@@ -35,14 +35,11 @@ public class Edge : MonoBehaviour {
 
 		// Grows the sphere in 0.1 steps until it holds at least as many markers as the node has
 		// roads, giving up past radius 200.
-		while (n < connectedNodes) {  // increase radius until one target is found
+		while (n < connectedNodes && newRad <= 200) {  // increase radius until one target is found
 			newRad += 0.1f;
 			n = 0;
 			Collider[] colliders = Physics.OverlapSphere (nodeB.transform.position, newRad, layerMask);
 			n = colliders.Length; // number of colliders hit
-			if(newRad > 200){
-				break;
-			}
 			if(n < connectedNodes) {
 				continue; // increase radius and try again
 			}
@@ -55,6 +52,9 @@ public class Edge : MonoBehaviour {
 					closestTransform = c.transform;
 					smallestDistance = distance;
 				}
+			}
+			if(newRad > 200){
+				break;
 			}
 		}
 		if (closestTransform != null) {
@@ -76,14 +76,11 @@ public class Edge : MonoBehaviour {
 			connectedNodes = nodeA.crossCount;
 		}
 
-		while (n < connectedNodes) {  // increase radius until one target is found
+		while (roadMakerB != null && n < connectedNodes && newRad <= 200) {  // increase radius until one target is found
 			newRad += 0.1f;
 			n = 0;
 			Collider[] colliders = Physics.OverlapSphere (nodeA.transform.position, newRad, layerMask);
 			n = colliders.Length; // number of colliders hit
-			if(newRad > 200){
-				break;
-			}
 			if(n < connectedNodes) {
 				continue; // increase radius and try again
 			}
@@ -98,6 +95,10 @@ public class Edge : MonoBehaviour {
 			// No same-named marker yet, so demand one more hit and widen the radius again.
 			if(closestTransform==null){
 				connectedNodes++;
+			}
+
+			if(newRad > 200){
+				break;
 			}
 		}
 		if (closestTransform != null) {

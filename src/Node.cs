@@ -25,14 +25,13 @@ public class Node : MonoBehaviour {
 	/// </summary>
 	public void newConnectedNode(Transform baseNode){
 		NodeManager nodeManager=transform.parent.GetComponent<NodeManager>();
-		int newId = nodeManager.getNodeCount()+1;
 		GameObject newGameObject= (GameObject)Instantiate (this.gameObject,  baseNode.position+(Vector3.right*50), Quaternion.identity);
-		newGameObject.name = "node_" + newId;
+		newGameObject.name = "node_" + (nodeManager.getNodeCount()+1);
 		newGameObject.transform.parent=this.transform.parent;
 
 
 		Node newNode=(Node)newGameObject.transform.GetComponent<Node>();
-		newNode.id = newId;
+		newNode.id = nodeManager.getNodeCount();
 	
 		// The clone copies this node's connections, so they are replaced with just this node.
 		newNode.connectedNodes = new Transform[]{this.transform};

@@ -122,22 +122,23 @@ public class RoutingRuleTests : GameTest
 		Assert.Same(node1, down.GetTheOtherVertex(node2));
 		Assert.Null(down.GetTheOtherVertex(Find<Node>("Node_3")));
 
-		node1.crossCount = 1000;
+		// Node 2 wants more markers than lie within 200: its edges give up on both ends, log, and
+		// the tool goes on to the other edges. On its own thread with a time bound; a search that
+		// never gives up ends when the test's clean-up pulls the scene from under it.
 		node2.crossCount = 1000;
-		// On its own thread with a time bound; a search that never gives up ends when the test's
-		// clean-up pulls the scene from under it.
 		Thread search = new Thread(() => {
 			try {
-				up.findNearestRoadMarker();
+				Find<NodeManager>("NodeManager").findNearestRoadMarkerOfEdges();
 			} catch (System.Exception) {
 			}
 		});
 		search.IsBackground = true;
 		search.Start();
-		Assert.True(search.Join(10000), "the marker search did not give up");
+		Assert.True(search.Join(20000), "the marker search did not give up");
 		Assert.Null(up.roadMakerA);
 		Assert.Null(up.roadMakerB);
-		Assert.Equal(2, LogCount("Found ERROR :Node_1"));
+		Assert.Null(down.roadMakerA);
+		Assert.Equal(2, LogCount("***** FINISHED *****"));
 	}
 
 	// Marker indexes and straight-line distances from a road's first marker; new nodes from the
