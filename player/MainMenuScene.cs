@@ -29,8 +29,9 @@ public static class MainMenuScene
 		cam.AddComponent<Camera>();
 		cam.AddComponent<AudioSource>();
 		cam.AddComponent<LensDirtiness>();
-		MenuManager menu = cam.AddComponent<MenuManager>();
+		// The menu camera loads the saved data and the ad config before the menu's first OnEnable.
 		MenuCameraControl menuCam = cam.AddComponent<MenuCameraControl>();
+		MenuManager menu = cam.AddComponent<MenuManager>();
 		menuCam.carPrefabs = Prefabs.cars;
 		menuCam.carIndexes = new int[] { 0, 1, 2 };
 		menuCam.mainMenuAnimPoints = animPoints;
@@ -59,7 +60,14 @@ public static class MainMenuScene
 			int item = i;
 			Build.Button("Upgrade" + items[i], selectCar.transform, () => {
 				CarFeaturesControl features = new CarFeaturesControl(MenuCar());
-				features.inchUpgradeItem(item);
+				// A buy takes the shown price; with too little credit, or at the cap, nothing changes.
+				float[] levels = { features.engine, features.nitro, features.turbo, features.diskCaliper, features.wheelTire, features.suspension, features.composite, features.shield };
+				int[] prices = { features.getEnginePrice(), features.getNitroPrice(), features.getTurboPrice(), features.getDiskCaliperPrice(),
+					features.getWheelTirePrice(), features.getSuspensionPrice(), features.getCompositePrice(), features.getShieldPrice() };
+				if (levels[item] < features.maxItemVal && GameData.credit >= prices[item]) {
+					GameData.addCredit(-prices[item]);
+					features.inchUpgradeItem(item);
+				}
 				upgrades.text = UpgradeText(features);
 			});
 		}
@@ -108,9 +116,9 @@ public static class MainMenuScene
 		GameObject multi = Build.Panel("MultiplayerPanel", canvas, true, true);
 		menu.multiplayerPanel = multi;
 		Build.Text("MultiplayerTitle", multi.transform, "QUICK MATCH");
-		MultiButton(multi, "MultiRace", menu, GameType.RACE, 0);
-		MultiButton(multi, "MultiInterceptor", menu, GameType.INTERCEPTOR, 2);
-		MultiButton(multi, "MultiFreeRide", menu, GameType.FREE_RIDE, 6);
+		MultiButton(multi, "MultiRace", menu, info, GameType.RACE, 0);
+		MultiButton(multi, "MultiInterceptor", menu, info, GameType.INTERCEPTOR, 2);
+		MultiButton(multi, "MultiFreeRide", menu, info, GameType.FREE_RIDE, 6);
 		Build.Button("MultiCancel", multi.transform, () => {
 			menu.cancelMultiplayer();
 			menu.showSelectCarMenu(locations);
@@ -271,12 +279,14 @@ public static class MainMenuScene
 		return info;
 	}
 
-	static void MultiButton(GameObject panel, string name, MenuManager menu, GameType type, int spawnIndex)
+	static void MultiButton(GameObject panel, string name, MenuManager menu, EventInformationOperations info, GameType type, int spawnIndex)
 	{
 		Build.Button(name, panel.transform, () => {
 			GameData.SPAWN_INDEX = spawnIndex;
 			GameData.CURRENT_GAME_TYPE = type;
 			GameData.CURRENT_GAME_DIFICULTY = GameDifficulty.EASY;
+			// The rewards and target times, as choosing the point sets them.
+			info.refreshInfo();
 			MultiPlayerHelper.startQuickMatch();
 			menu.startGame();
 		});

@@ -67,11 +67,13 @@ public class BaseCarControl : MonoBehaviour
 
 		if (carType == CarType.PLAYER)
 		{
-			// Each upgrade part is what the bought items add on top of the car's own rating.
+			// Acceleration, brake and steering are the car's rating plus its items, as the driving
+			// adds them to its own constants; strength is only what the items add, since the crash
+			// damage adds the car's own strength itself.
 			CarFeaturesControl carFeatures = new CarFeaturesControl(this);
-			acceUpgrade = carFeatures.getAcceCoef() - acceleration;
-			brakeUpgrade = carFeatures.getBrakeCoef() - brake;
-			steeringUpgrade = carFeatures.getSteeringCoef() - steering;
+			acceUpgrade = carFeatures.getAcceCoef();
+			brakeUpgrade = carFeatures.getBrakeCoef();
+			steeringUpgrade = carFeatures.getSteeringCoef();
 			strengthUpgrade = carFeatures.getStrengthCoef() - strength;
 			nitroUpgrade = carFeatures.getNitroCoef();
 		}

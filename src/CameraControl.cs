@@ -112,6 +112,7 @@ public class CameraControl : MonoBehaviour
 				bool isReverted = path [k - 1].transform.parent == marker.transform.parent && path [k - 1].index > marker.index;
 				BaseCarControl target = spawnCar (rivalPrefab, marker.getPosition (), facing (path [k - 1].getPosition (), marker.getPosition ()), "rival", CarType.RIVAL, 1);
 				target.GetComponent<RivalControl> ().setCurrentRoadMarkerValues (marker.transform.parent.GetComponent<RoadMarkerGroup> (), marker.index, isReverted);
+				spawnPolice (startPos, startRot);
 				break;
 			default:
 				spawnPolice (startPos, startRot);
@@ -203,6 +204,12 @@ public class CameraControl : MonoBehaviour
 
 		if (GameData.CURRENT_GAME_STATE == GameState.PLAY && GameData.CURRENT_GAME_TYPE == GameType.RACE) {
 			updateRacePosition ();
+		}
+
+		// Every single-player mode has police: once the last one drops out, another comes from
+		// behind the player.
+		if (GameData.CURRENT_GAME_STATE == GameState.PLAY && GameData.CURRENT_GAME_MODE == GameMode.SINGLE && PoliceControl.currentActivePoliceCount == 0) {
+			spawnPolice (playerTrans.position, playerTrans.rotation);
 		}
 	}
 

@@ -225,6 +225,7 @@ public class GamOverPanelControl : MonoBehaviour {
 		}	
 		
 		adCount++;
+		GameData.save();
 	}
 	
 	/// <summary>

@@ -37,7 +37,7 @@ public class MenuCameraControl : MonoBehaviour
 	private float randomWait = 0f;
 
 	// Use this for initialization
-	void Start ()
+	void Awake ()
 	{
 		GameData.load ();
 		initAD ();

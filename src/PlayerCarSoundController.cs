@@ -1,15 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on the player car: plays the crash sound on CarCrashController.OnCarCrash and feeds the
+/// Sits on the player car: plays the crash sound after CarCrashController.OnCarCrash and feeds the
 /// car's CarSoundFx its rpm and volume, playing in PLAY and stopped otherwise.
 /// </summary>
 public class PlayerCarSoundController : MonoBehaviour
 {
 	/// <summary>
-	/// 0 a hard crash, 1 a light one; set by CarCrashController before it raises OnCarCrash.
+	/// 0 a hard crash, 1 a light one; set by CarCrashController after it raises OnCarCrash, so the
+	/// clip is chosen on the next Update.
 	/// </summary>
 	public static int crashType;
+	private bool isCrashed;
 
 	private BaseCarControl baseCarControl;
 	private CarSoundFx carSoundFx;
@@ -31,12 +33,17 @@ public class PlayerCarSoundController : MonoBehaviour
 
 	void OnEnable()
 	{
-		CarCrashController.OnCarCrash += playCrashSound;
+		CarCrashController.OnCarCrash += noteCrash;
 	}
 
 	void OnDisable()
 	{
-		CarCrashController.OnCarCrash -= playCrashSound;
+		CarCrashController.OnCarCrash -= noteCrash;
+	}
+
+	private void noteCrash()
+	{
+		isCrashed = true;
 	}
 
 	private void playCrashSound()
@@ -57,6 +64,11 @@ public class PlayerCarSoundController : MonoBehaviour
 
 	void Update()
 	{
+		if (isCrashed)
+		{
+			isCrashed = false;
+			playCrashSound();
+		}
 		if (GameData.CURRENT_GAME_STATE == GameState.PLAY && GameData.isSoundEnabled)
 		{
 			carSoundFx.start();

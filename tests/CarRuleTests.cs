@@ -126,6 +126,10 @@ public class CarRuleTests : GameTest
 	{
 		StartEvent(GameType.TIMETRIAL, 1);
 		Play();
+		// Held W on the straight shifts up by itself, and the distance above 50 m/s counts.
+		Run("key W 300");
+		Assert.Equal(2, PlayerCarController.currentGear);
+		Assert.True(GameIstatistics.highSpeedDistance > 0f);
 		Rigidbody body = player.GetComponent<Rigidbody>();
 		float[] speeds = { 30f, 45f, 75f, 100f, 150f, -30f };
 		int[] gears = { 0, 1, 2, 3, 4, 0 };
@@ -221,13 +225,12 @@ public class CarRuleTests : GameTest
 		police.GetComponent<BaseCarControl>().health = 0f;
 		Run("frames 30");
 		Assert.Equal(1, GameIstatistics.escapeCopCount);
-		Assert.Equal(0, PoliceControl.currentActivePoliceCount);
+		Assert.True(police.isDestroyed());
 		Run("frames 60");
 		Assert.Equal(1, GameIstatistics.escapeCopCount);
-		Assert.Equal(0, PoliceControl.currentActivePoliceCount);
-		Assert.NotNull(GameObject.FindGameObjectWithTag("police"));
+		Assert.True(police);
 		Run("call Car0(Clone) Transform set_position 0,0,300", "frames 30");
-		Assert.Null(GameObject.FindGameObjectWithTag("police"));
+		Assert.False(police);
 
 		GameData.CURRENT_GAME_TYPE = GameType.FREE_RIDE;
 		Load(GameScenes.GAME);

@@ -25,7 +25,7 @@ public class GameJobTests : GameTest
 
 		Assert.Equal(GameState.PREPARETOPLAY, GameData.CURRENT_GAME_STATE);
 		BaseCarControl player = Car("Player");
-		Assert.Equal(0.01f, player.acceUpgrade, 3);
+		Assert.Equal(0.41f, player.acceUpgrade, 3);
 		Assert.Equal(Vector3.zero, player.transform.position);
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("rival").Length);
 		Assert.Single(GameObject.FindGameObjectsWithTag("police"));
@@ -52,14 +52,14 @@ public class GameJobTests : GameTest
 		Run("call Car0(Clone) Transform set_position 0,0,-50", "frames 1");
 		Assert.Equal(4, GameIstatistics.racePosition);
 
-		// A time trial brings the police only, an interceptor the target only.
+		// A time trial brings the police only, an interceptor the target and the police.
 		StartEvent(GameType.TIMETRIAL, 1, true);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("rival"));
 		Assert.Single(GameObject.FindGameObjectsWithTag("police"));
 		Assert.Contains("[ReadyPanel] TIME TRIAL | 01:00 | 1000 | 01:15 | 500 | 01:30 | 250", Run("show"));
 		StartEvent(GameType.INTERCEPTOR, 2, true);
 		Assert.Single(GameObject.FindGameObjectsWithTag("rival"));
-		Assert.Empty(GameObject.FindGameObjectsWithTag("police"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("police"));
 	}
 
 	// Job 14: the on-screen buttons with the double-tap nitro, tilt steering and the HUD.
@@ -117,7 +117,7 @@ public class GameJobTests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		Run("click HelpClose", "key W 100");
 		Assert.True(car.transform.position.z > 20f);
-		Run("key W+D 10");
+		Run("key W+D 4");
 		Assert.InRange(car.transform.eulerAngles.y, 2f, 180f);
 		// The handbrake at speed drifts: smoke and skid marks on the road.
 		Run("press HANDBRAKE 5");
@@ -153,11 +153,13 @@ public class GameJobTests : GameTest
 	}
 
 	// Job 15: rivals drive the route, the police chase the player and drop out 400 m behind (an
-	// escape), the interceptor's target roams and escapes 800 m away; rays steer round cars.
+	// escape) and another comes, the interceptor's target roams and escapes 800 m away; rays
+	// steer round cars.
 	[Fact]
 	public void AI_ChaseDropOutRouteRoamAndRays()
 	{
 		Random.InitState(1);
+		PlayerPrefs.SetInt("ESCAPE_COP_LEVEL", 1);
 		// Route 4 leaves node 6 (300, 850) westward for node 5.
 		StartEvent(GameType.RACE, 4, true);
 		Run("click StartRace", "frames 560");
@@ -169,9 +171,19 @@ public class GameJobTests : GameTest
 
 		Run("call Car0(Clone) Transform set_position 0,0,400", "frames 60");
 		Assert.Equal(1, GameIstatistics.escapeCopCount);
-		Assert.Equal(0, PoliceControl.currentActivePoliceCount);
-		Assert.Empty(GameObject.FindGameObjectsWithTag("police"));
+		Assert.Equal(1, PoliceControl.currentActivePoliceCount);
+		GameObject[] cops = GameObject.FindGameObjectsWithTag("police");
+		Assert.Single(cops);
+		Assert.True(Vector3.Distance(cops[0].transform.position, new Vector3(0f, 0f, 400f)) < 30f, "police at " + cops[0].transform.position);
 		Assert.Contains("ESCAPED FROM COP : 1", Run("show"));
+		// Three escapes in one game complete the objective's second level (3).
+		MissionControl.GameTaskList[0].type = GameTaskTypes.ESCAPE_COP;
+		MissionControl.GameTaskList[0].isFinished = false;
+		Run("call Car0(Clone) Transform set_position 300,0,850", "frames 60", "call Car0(Clone) Transform set_position 0,0,400", "frames 60");
+		Assert.Equal(3, GameIstatistics.escapeCopCount);
+		GameData.CURRENT_GAME_STATE = GameState.GAMOVERPREPARE;
+		Run("frames 2");
+		Assert.True(MissionControl.GameTaskList[0].isFinished);
 
 		// The target starts 40 m up the road from node 1 and drives on along the roads.
 		StartEvent(GameType.INTERCEPTOR, 2, true);
@@ -205,7 +217,7 @@ public class GameJobTests : GameTest
 	{
 		// A time trial from spawn 0 drives up the road past the parked car at (3.5, 120).
 		StartEvent(GameType.TIMETRIAL, 0, true);
-		Run("click StartRace", "frames 160", "key W 330");
+		Run("click StartRace", "frames 160", "key W 260");
 		BaseCarControl car = Car("Player");
 		Assert.True(car.transform.position.z > 130f, "car at " + car.transform.position);
 		Assert.Equal(0, GameIstatistics.vehicleHitCount);
@@ -213,16 +225,21 @@ public class GameJobTests : GameTest
 		Assert.Contains("NEAR MISS : 1", Run("show"));
 
 		float health = car.health;
-		Run("call Car0(Clone) Transform set_position 3.5,0,100", "key W 60");
+		Run("call Car0(Clone) Transform set_position 3.5,0,100");
+		car.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 30f);
+		Run("key W 60");
 		Assert.Equal(1, GameIstatistics.vehicleHitCount);
 		Assert.Equal(1, GameIstatistics.nearMissCount);
 		Assert.InRange(car.health, health - 0.1f * (1f - 0.3f * 0.6f), health - 0.001f);
-		string sounds = "";
-		foreach (AudioSource source in car.GetComponents<AudioSource>()) {
-			sounds += source.playOneShotCount > 0 ? source.lastOneShotClip.name : "";
-		}
-		// The clip of the crash type CarCrashController set: 0 hard, 1 light.
-		Assert.Equal(PlayerCarSoundController.crashType == 0 ? "Sounds/hardCrash" : "Sounds/lightCrash", sounds);
+		// That hard crash, then a light one at 10 m/s: each plays its own clip.
+		AudioSource[] sources = car.GetComponents<AudioSource>();
+		AudioSource crashSound = sources[sources.Length - 1];
+		Assert.Equal("Sounds/hardCrash", crashSound.lastOneShotClip.name);
+		Run("call Car0(Clone) Transform set_position 3.5,0,110");
+		car.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 10f);
+		Run("frames 30");
+		Assert.Equal(2, crashSound.playOneShotCount);
+		Assert.Equal("Sounds/lightCrash", crashSound.lastOneShotClip.name);
 
 		CameraMotionEffectControl effects = Find<CameraMotionEffectControl>("MainCamera");
 		Camera cam = effects.GetComponent<Camera>();
@@ -370,10 +387,6 @@ public class GameJobTests : GameTest
 		Assert.False(engine.audioSources[0].isPlaying);
 		Assert.False(siren.isPlaying);
 
-		// Away from the police the music comes back after 4 s.
-		Run("call Car0(Clone) Transform set_position 0,0,400", "frames 260");
-		Assert.True(bg.isPlaying);
-		Assert.StartsWith("Musics/", bg.clip.name);
 		Run("call Car0(Clone) Transform set_position 0,0,788", "key W 80");
 		Assert.Equal(0, Find<AudioSource>("ResultPanel").playOneShotCount);
 
@@ -381,6 +394,14 @@ public class GameJobTests : GameTest
 		Run("click StartRace", "frames 160", "click Pause", "frames 1", "toggle SoundToggle on", "click Resume");
 		Run("call Car0(Clone) Transform set_position 0,0,788", "key W 80");
 		Assert.Equal("Sounds/gameover", Find<AudioSource>("ResultPanel").lastOneShotClip.name);
+
+		// Without police (a multiplayer game) the music plays after 4 s.
+		GameData.CURRENT_GAME_MODE = GameMode.MULTI;
+		StartEvent(GameType.RACE, 0, true);
+		Run("click StartRace", "frames 420");
+		bg = Find<AudioSource>("BgSoundManager");
+		Assert.True(bg.isPlaying);
+		Assert.StartsWith("Musics/", bg.clip.name);
 	}
 
 	// Job 21: the traffic lights flip after 1 s and then every 5 s; the light source and the map

@@ -25,6 +25,9 @@ public class MenuJobTests : GameTest
 		PlayerPrefs.SetInt("CURRENT_LEVEL", 2);
 		Load(GameScenes.MAINMENU);
 
+		// The ad config is in place before the menu's first show asks for its banner.
+		Assert.False(Logged("Exception"));
+		Assert.Equal(1, LogCount("[android] showBannerAd(1)"));
 		Assert.Equal(2, GameData.currentLevel);
 		Assert.Equal(1700, GameData.credit);
 		Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), PlayerPrefs.GetString("DAILY_REWARD_DATE"));
@@ -73,7 +76,7 @@ public class MenuJobTests : GameTest
 		Run("click SelectCar");
 		Assert.Equal(GameState.SELECTLOCATION, GameData.CURRENT_GAME_STATE);
 		Assert.True(Shown("SelectLocationPanel"));
-		Assert.Equal(1, LogCount("showBannerAd(1)"));
+		Assert.Equal(2, LogCount("showBannerAd(1)"));
 
 		Run("key Escape 1");
 		Assert.Equal(GameState.SELECTCAR, GameData.CURRENT_GAME_STATE);
@@ -391,7 +394,8 @@ public class MenuJobTests : GameTest
 		Assert.False(Shown("ObjectivesDialog"));
 	}
 
-	// Job 12: the multiplayer mode opens its panel instead of the list, cancelling leaves the room, a match waits.
+	// Job 12: the multiplayer mode opens its panel instead of the list, cancelling leaves the room, a
+	// match with the event's rewards waits.
 	[Fact]
 	public void MultiplayerModeOpensItsPanelCancelsAndAMatchWaitsForAnOpponent()
 	{
@@ -414,6 +418,7 @@ public class MenuJobTests : GameTest
 		Run("frames 300");
 		Assert.Equal(GameState.PREPARETOPLAY, GameData.CURRENT_GAME_STATE);
 		Assert.False(MultiPlayerHelper.isGameInMultiPlayer);
-		Assert.Contains("WAITING FOR AN OPPONENT", Run("show"));
+		// The quick match sets the rewards and target times as choosing the point does.
+		Assert.Contains("[ReadyPanel] INTERCEPTOR | 01:30 | 1000 | 02:00 | 500 | 03:00 | 250 | WAITING FOR AN OPPONENT", Run("show"));
 	}
 }

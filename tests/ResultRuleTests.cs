@@ -186,6 +186,8 @@ public class ResultRuleTests : GameTest
 		for (int i = 0; i < 6; i++) {
 			GameOver(0);
 			shownAfter[i] = LogCount("[android] showAd(");
+			// The count is saved, so the menu's load between games keeps it.
+			GameData.load();
 		}
 		Assert.Equal(new int[] { 0, 0, 1, 1, 2, 2 }, shownAfter);
 		Assert.Equal(1, GameData.PatternIndex);

@@ -145,21 +145,28 @@ public class ToolJobTests : GameTest
 		Assert.Equal(finish, GameObject.FindGameObjectWithTag("finishPoint").transform.position);
 	}
 
-	// Job 24: upgrades bought on the car screen, in CarFeaturesControl's item order, capped,
-	// priced, saved per car, and the coefficients the player's car gets.
+	// Job 24: upgrades bought on the car screen for their shown price, in CarFeaturesControl's
+	// item order, capped, saved per car, and the coefficients the player's car gets.
 	[Fact]
 	public void UpgradesAreSavedPerCarAndReachThePlayerCar()
 	{
 		Load(GameScenes.MAINMENU);
 		Run("frames 5", "click Play", "frames 5");
+		// Engine 300 + 600 + 900 + 1200 + 1500, then the cap; turbo 100, disk 40, shield 100.
+		GameData.credit = 4740 + 2000;
 		for (int i = 0; i < 6; i++) {
 			Run("click UpgradeEngine");
 		}
 		string shown = Run("click UpgradeTurbo", "click UpgradeDiskCaliper", "click UpgradeShield", "show");
 		Assert.Contains("car 0: engine 0.5 (1800) nitro 0.0 (100) turbo 0.1 (200) disk 0.1 (80)", shown);
 		Assert.Contains("shield 0.1 (200)", shown);
+		Assert.Equal(2000, GameData.credit);
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("engine0"));
 		Assert.Equal(0.1f, PlayerPrefs.GetFloat("turbo0"), 5);
+		// Too little credit buys nothing.
+		GameData.credit = 150;
+		Assert.Contains("turbo 0.1 (200)", Run("click UpgradeTurbo", "show"));
+		Assert.Equal(150, GameData.credit);
 
 		shown = Run("click NextCar", "frames 2", "click ShowUpgrades", "show");
 		Assert.Contains("car 1: engine 0.0 (600)", shown);
@@ -167,9 +174,10 @@ public class ToolJobTests : GameTest
 		GameData.CURRENT_CAR_INDEX = 0;
 		Load(GameScenes.GAME);
 		BaseCarControl car = GameObject.FindGameObjectWithTag("Player").GetComponent<BaseCarControl>();
-		Assert.Equal(0.05f + 0.01f - 0.001f, car.acceUpgrade, 4);
-		Assert.Equal(0.01f, car.brakeUpgrade, 4);
-		Assert.Equal(0f, car.steeringUpgrade, 4);
+		// The car's own ratings (0.4) with what the items add.
+		Assert.Equal(0.4f + 0.05f + 0.01f - 0.001f, car.acceUpgrade, 4);
+		Assert.Equal(0.41f, car.brakeUpgrade, 4);
+		Assert.Equal(0.4f, car.steeringUpgrade, 4);
 		Assert.Equal(0.01f, car.strengthUpgrade, 4);
 		Assert.Equal(0f, car.nitroUpgrade);
 	}
