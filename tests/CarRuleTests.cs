@@ -34,7 +34,7 @@ public class CarRuleTests : GameTest
 		collision.relativeVelocity = new Vector3(0f, 0f, -speed);
 		collision.collider = other.GetComponent<Collider>();
 		collision.contacts = new ContactPoint[] { contact };
-		car.SendMessage("OnCollisionEnter", collision);
+		car.gameObject.SendMessage("OnCollisionEnter", collision);
 		return car.health;
 	}
 

@@ -2,11 +2,4 @@
 public class GPGRealTimeParticipant
 {
 	public string displayName;
-	public string participantId;
-
-	public GPGRealTimeParticipant(string participantId, string displayName)
-	{
-		this.participantId = participantId;
-		this.displayName = displayName;
-	}
 }

@@ -4,20 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		// Answers by method (or field) name, set by a test.
 		public static Dictionary<string, object> answers = new Dictionary<string, object>();
-		public string className;
 
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className, params object[] args) { }
 
-		public void Call(string methodName, params object[] args) { Answer<object>(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName, args); }
-		public void CallStatic(string methodName, params object[] args) { Answer<object>(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName, args); }
 		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName, new object[0]); }
-		public void Dispose() { }
 
 		static T Answer<T>(string name, object[] args)
 		{

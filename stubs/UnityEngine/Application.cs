@@ -13,6 +13,5 @@ namespace UnityEngine
 			Debug.Log("[application] Quit");
 			Engine.quitRequested = true;
 		}
-		public static void OpenURL(string url) { Debug.Log("[application] OpenURL(" + url + ")"); }
 	}
 }

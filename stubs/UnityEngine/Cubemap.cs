@@ -1,7 +1,7 @@
 // Stand-in for Unity's Cubemap: a blank placeholder for a baked reflection cube.
 namespace UnityEngine
 {
-	public class Cubemap : Texture
+	public class Cubemap : Object
 	{
 	}
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
 			public Coroutine handle = new Coroutine();
 			public Coroutine waitFor;
 			public int resumeFrame;
-			public float resumeTime;
 		}
 		internal class Pending { public Object target; public float time; }
 
@@ -304,7 +303,7 @@ namespace UnityEngine
 			return r.handle;
 		}
 
-		// Runs a coroutine to its next yield: 0/null waits a frame, WaitForSeconds scaled time, a Coroutine its end; an IEnumerator runs nested.
+		// Runs a coroutine to its next yield: 0/null waits a frame, a Coroutine its end; an IEnumerator runs nested.
 		static void Advance(Routine r)
 		{
 			while (r.stack.Count > 0)
@@ -317,7 +316,6 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator) { r.stack.Push((IEnumerator)y); continue; }
 				r.waitFor = y as Coroutine;
-				r.resumeTime = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : 0f;
 				r.resumeFrame = Time.frameCount + 1;
 				return;
 			}
@@ -331,7 +329,7 @@ namespace UnityEngine
 			{
 				if (!routines.Contains(r)) continue;
 				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); continue; }
-				if (Time.frameCount < r.resumeFrame || Time.time < r.resumeTime || (r.waitFor != null && !r.waitFor.done)) continue;
+				if (Time.frameCount < r.resumeFrame || (r.waitFor != null && !r.waitFor.done)) continue;
 				Advance(r);
 			}
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's LineRenderer: draws nothing; keeps its points (positions), widths and colors.
+// Stand-in for Unity's LineRenderer: draws nothing; keeps its points (positions).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,8 +6,6 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public List<Vector3> positions = new List<Vector3>();
-		public float startWidth = 1f, endWidth = 1f;
-		public Color startColor = Color.white, endColor = Color.white;
 
 		public void SetVertexCount(int count)
 		{

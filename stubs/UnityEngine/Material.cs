@@ -1,11 +1,10 @@
-// Stand-in for Unity's Material: keeps the colors, floats and textures set on it by property name.
+// Stand-in for Unity's Material: keeps the colors and floats set on it by property name.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Material : Object
 	{
-		public Texture mainTexture;
 		public Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Dictionary<string, float> floats = new Dictionary<string, float>();
 		internal Renderer owner;
@@ -14,7 +13,6 @@ namespace UnityEngine
 		public Material(Material source)
 		{
 			name = source.name.EndsWith(" (Instance)") ? source.name : source.name + " (Instance)";
-			mainTexture = source.mainTexture;
 			colors = new Dictionary<string, Color>(source.colors);
 			floats = new Dictionary<string, float>(source.floats);
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Renderer: draws nothing; keeps enabled, its materials and its world bounds (set by the player).
+// Stand-in for Unity's Renderer: draws nothing; keeps enabled, its material and its world bounds (set by the player).
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -20,17 +20,6 @@ namespace UnityEngine
 				return sharedMaterial;
 			}
 			set { sharedMaterial = value; }
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return sharedMaterial != null ? new Material[] { sharedMaterial } : new Material[0]; }
-			set { sharedMaterial = value.Length > 0 ? value[0] : null; }
-		}
-		public Material[] materials
-		{
-			get { return sharedMaterial != null ? new Material[] { material } : new Material[0]; }
-			set { sharedMaterials = value; }
 		}
 	}
 }

@@ -21,16 +21,6 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) { velocity += Change(force, mode); }
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity += Change(torque, mode); }
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
-		{
-			AddForce(force, mode);
-			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
-		}
 
 		// A non-finite force is ignored, as the engine does; the body's inertia is taken as its mass.
 		Vector3 Change(Vector3 f, ForceMode mode)

@@ -7,7 +7,7 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public float suspensionDistance = 0.3f;
 		public float mass = 20f;
-		public JointSpring suspensionSpring = new JointSpring { spring = 35000f, damper = 4500f, targetPosition = 0.5f };
+		public JointSpring suspensionSpring = new JointSpring { spring = 35000f, damper = 4500f };
 		public WheelFrictionCurve forwardFriction = new WheelFrictionCurve { extremumSlip = 0.4f, extremumValue = 1f, asymptoteSlip = 0.8f, asymptoteValue = 0.5f, stiffness = 1f };
 		public WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve { extremumSlip = 0.2f, extremumValue = 1f, asymptoteSlip = 0.5f, asymptoteValue = 0.75f, stiffness = 1f };
 
@@ -36,8 +36,6 @@ namespace UnityEngine
 			hit.point = ray.point;
 			hit.normal = ray.normal;
 			hit.collider = ray.collider;
-			hit.forwardDir = transform.forward;
-			hit.sidewaysDir = transform.right;
 			return true;
 		}
 	}

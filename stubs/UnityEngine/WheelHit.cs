@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Vector3 normal;
-		public Vector3 forwardDir;
-		public Vector3 sidewaysDir;
 		public float force;
 		public Collider collider;
 	}
