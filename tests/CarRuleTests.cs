@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -34,7 +35,7 @@ public class CarRuleTests : GameTest
 		collision.relativeVelocity = new Vector3(0f, 0f, -speed);
 		collision.collider = other.GetComponent<Collider>();
 		collision.contacts = new ContactPoint[] { contact };
-		car.gameObject.SendMessage("OnCollisionEnter", collision);
+		typeof(CarCrashController).GetMethod("OnCollisionEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(car.GetComponent<CarCrashController>(), new object[] { collision });
 		return car.health;
 	}
 

@@ -6,7 +6,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+		public Rigidbody attachedRigidbody { get { return go.GetComponentInParent<Rigidbody>(); } }
 		public Bounds bounds
 		{
 			get

@@ -47,6 +47,12 @@ namespace UnityEngine
 			return Cast(origin, direction, out hitInfo, maxDistance, layerMask, true, null);
 		}
 
+		static bool Under(Transform t, Transform root)
+		{
+			for (; (object)t != null; t = t.parent) if (t == root) return true;
+			return false;
+		}
+
 		// Nearest hit; a ray starting inside a box misses it, except for wheels (exclude set), which touch at distance 0.
 		internal static bool Cast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask, bool triggers, Transform exclude)
 		{
@@ -59,7 +65,7 @@ namespace UnityEngine
 			foreach (Collider c in colliders)
 			{
 				if (!c.usable || (layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !triggers)) continue;
-				if (exclude != null && c.transform.IsChildOf(exclude)) continue;
+				if (exclude != null && Under(c.transform, exclude)) continue;
 				float d;
 				Vector3 n;
 				bool inside;

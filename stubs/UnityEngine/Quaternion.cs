@@ -67,7 +67,7 @@ namespace UnityEngine
 			if (f.sqrMagnitude == 0f) return identity;
 			Vector3 r = Vector3.Cross(upwards, f);
 			if (r.sqrMagnitude < 1E-10f) return FromToRotation(Vector3.forward, f);
-			r.Normalize();
+			r = r.normalized;
 			Vector3 u = Vector3.Cross(f, r);
 			// rotation matrix with columns r, u, f
 			float m00 = r.x, m01 = u.x, m02 = f.x;

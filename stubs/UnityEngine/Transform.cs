@@ -100,10 +100,5 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; (object)t != null; t = t.parentT) if (t == parent) return true;
-			return false;
-		}
 	}
 }

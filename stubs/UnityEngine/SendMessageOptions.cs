@@ -1,5 +1,0 @@
-// Stand-in for Unity's SendMessageOptions.
-namespace UnityEngine
-{
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-}
