@@ -159,8 +159,9 @@ public static class Prefabs
 	static void AICar(GameObject go, bool isRival)
 	{
 		Car(go, 0, "vehicle");
-		// Top speeds in m/s: the player's car tops out near 31 (more with nitro), so a rival can be
-		// beaten and caught, and the police can keep up.
+		// Top speeds in m/s: the player's car passes 300 km/h (about 86) on a straight, so a rival
+		// (27) is beaten and caught, and the police (33) can be outrun: a police car more than 400 m
+		// behind drops out, counted as an escape.
 		if (isRival) {
 			go.AddComponent<RivalControl>().topSpeed = 27f;
 		} else {

@@ -67,13 +67,6 @@ public static class GameData {
 		get { return Mathf.Max (1.0f, (16.0f / 9.0f) / ((float)Screen.width / Screen.height)); }
 	}
 
-	// The saved settings and progress hold from the first read on, as the menu's OnEnable reads
-	// them before its Start loads them again.
-	static GameData ()
-	{
-		load ();
-	}
-
 	public static void save ()
 	{
 		PlayerPrefs.SetInt ("LANGUAGE", (int)CURRENT_LANGUAGE);
