@@ -103,9 +103,13 @@ public class CarDriftEffectControl : MonoBehaviour,ICarControl {
 			if(item.groundSpeed.magnitude>3 && item.hittingGround){			
 				if(item.hitTag.Equals("ground")){
 					item.roadSmokeEffect.enableEmission=false;
+					item.skidMark.SetActive(false);
 					// Camera position 1 hides smoke and skid marks but still sets the state flags.
 					if(GameData.CURRENT_CAMERA_POSITON!=1){
 						item.groundSmokeEffect.enableEmission=true;
+					}
+					else{
+						item.groundSmokeEffect.enableEmission=false;
 					}
 					item.groundSmokeEffect.emissionRate=Mathf.Clamp(GameIstatistics.currentSpeed,0,60);
 					carIsInBadGround=true;
@@ -126,6 +130,10 @@ public class CarDriftEffectControl : MonoBehaviour,ICarControl {
 								item.roadSmokeEffect.enableEmission=true;
 								item.skidMark.SetActive(true);
 							}			
+							else{
+								item.roadSmokeEffect.enableEmission=false;
+								item.skidMark.SetActive(false);
+							}
 							isDrifting=true;
 						}	
 						else{

@@ -111,6 +111,8 @@ public class MenuManager : MonoBehaviour
 	public void showSelectCarMenu(GameObject currentMenu)
 	{
 		GameData.CURRENT_GAME_STATE = GameState.SELECTCAR;
+		// A monitor still waiting to be shown from the location list is shown no more.
+		CancelInvoke ();
 		menuCanvasCamera.SetActive(false);
 
 		if (currentMenu!=null) {

@@ -348,7 +348,10 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			handbrakeTimer -= Time.deltaTime / seconds;
 			yield return 0;
 		}
-		dragMultiplier.x = initialDragMultiplierX;
+		if (!handbrake)
+		{
+			dragMultiplier.x = initialDragMultiplierX;
+		}
 		handbrakeTimer = 0f;
 	}
 	private void Check_If_Car_Is_Flipped()
@@ -431,7 +434,7 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 		old_gX = relativeVelocity.x;
 		float num2 = old_gZ - relativeVelocity.z;
 		old_gZ = relativeVelocity.z;
-		if (canSteer && canSteer)
+		if (canDrive && canSteer)
 		{
 			current_gX = Mathf.Clamp(Mathf.Lerp(current_gX, num, 3f * Time.deltaTime), -0.5f, 0.5f);
 			current_gZ = Mathf.Clamp(Mathf.Lerp(current_gZ, num2, 3f * Time.deltaTime), -2f, 2f);
@@ -509,8 +512,11 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 		// Drag is quadratic on every local axis, opposing the velocity.
 		Vector3 a = new Vector3((0f - relativeVelocity.x) * Mathf.Abs(relativeVelocity.x), (0f - relativeVelocity.y) * Mathf.Abs(relativeVelocity.y), (0f - relativeVelocity.z) * Mathf.Abs(relativeVelocity.z));
 		Vector3 vector = Vector3.Scale(a, dragMultiplier);
-		// Lateral drag is scaled by topSpeed / |v|, which grows without bound as the car slows.
-		vector.x *= topSpeed / relativeVelocity.magnitude;
+		// Lateral drag is scaled by topSpeed / |v|; a car at rest has none to scale.
+		if (relativeVelocity.magnitude > 0f)
+		{
+			vector.x *= topSpeed / relativeVelocity.magnitude;
+		}
 		// Under 5 units of sideways speed without the handbrake, linear drag replaces the scaled
 		// quadratic term.
 		if (Mathf.Abs(relativeVelocity.x) < 5f && !handbrake)
@@ -567,13 +573,13 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			currentEnginePower -= Time.deltaTime * 300f;
 		}
 		// Power is held inside the current gear's band: [0, force0] in gear 0, and [force of the
-		// previous gear, force of this gear] above that. In any gear above 0 this raises the zero
-		// set for released throttle back to the previous gear's force.
+		// previous gear, force of this gear] above that while the throttle is held; released, it
+		// stays at the zero set above.
 		if (currentGear == 0)
 		{
 			currentEnginePower = Mathf.Clamp(currentEnginePower, 0f, engineForceValues[0]);
 		}
-		else
+		else if (throttle != 0f)
 		{
 			currentEnginePower = Mathf.Clamp(currentEnginePower, engineForceValues[currentGear - 1], engineForceValues[currentGear]);
 		}

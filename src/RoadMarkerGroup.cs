@@ -23,7 +23,7 @@ public class RoadMarkerGroup : MonoBehaviour
 		for (int i = 0; i < currnetParent.Length; i ++) {
 			Vector3 t = currnetParent [i].position;
 			RoadMarker item = currnetParent [i].GetComponent<RoadMarker> ();
-			if (item != null && item.connectedMarkers != null) {
+			if (item != null && item.connectedMarkers != null && item.connectedMarkers.Length > 0) {
 				Gizmos.color = Color.red;
 				if (item.forVehicleGeneration) {
 					Gizmos.DrawSphere (t, 1f);

@@ -57,7 +57,7 @@ public class RouteManager : MonoBehaviour {
 		currentEndNode = endPoints [routeCode];
 		currentRouteList = generateRoutePath (startPoints [routeCode],currentEndNode);
 		drawRoutePath (currentRouteList);
-		generateRacePoints (true);
+		generateRacePoints (currentRouteList, true);
 	}
 
 
@@ -68,8 +68,8 @@ public class RouteManager : MonoBehaviour {
 		if (isRouteUpdateRequired(newStartNode.id)) {
 			List<RoadMarker> newRouteList = generateRoutePath (newStartNode, currentEndNode);
 			drawRoutePath (newRouteList);
-			// The finish line stays; only checkpoints are rebuilt.
-			generateRacePoints (false);
+			// The finish line stays; only checkpoints are rebuilt, along the new path.
+			generateRacePoints (newRouteList, false);
 		}
 	}
 
@@ -127,7 +127,7 @@ public class RouteManager : MonoBehaviour {
 	}
 		
 
-	private void generateRacePoints(bool withFinish){	
+	private void generateRacePoints(List<RoadMarker> routeList, bool withFinish){	
 		GameObject[] childPoints= GameObject.FindGameObjectsWithTag("checkPoint");
 		foreach(GameObject cp in childPoints){
 			UnityEngine.Object.Destroy(cp);
@@ -140,9 +140,7 @@ public class RouteManager : MonoBehaviour {
 			}
 		}
 
-		// Uses currentRouteList, which updateRouteForPlayer never changes, so rerouting rebuilds
-		// checkpoints along the original route.
-		int sizeOfRoute = currentRouteList.Count;
+		int sizeOfRoute = routeList.Count;
 
 		for (int i = 0; i <sizeOfRoute; i++) {
 
@@ -151,12 +149,12 @@ public class RouteManager : MonoBehaviour {
 				// markers give checkpoints at 20 and 40.
 				if(i > 0 && i%20 == 0 && i<(sizeOfRoute-2)){	
 					UnityEngine.Object.Instantiate (checkPointPrefab, 
-						currentRouteList[i].getPosition(), currentRouteList[i].getRotation());
+						routeList[i].getPosition(), routeList[i].getRotation());
 				}
 			}else if (withFinish) {
 				UnityEngine.Object.Instantiate (finishPointPrefab, 
-					currentRouteList[i].getPosition(), currentRouteList[i].getRotation());
-				finishLinePosition = currentRouteList [i].getPosition ();
+					routeList[i].getPosition(), routeList[i].getRotation());
+				finishLinePosition = routeList [i].getPosition ();
 			}
 		}
 	}

@@ -47,6 +47,8 @@ public class StorePanelControl : MonoBehaviour {
 			credit4PriceText.text = "N/A";
 			credit5PriceText.text = "N/A";
 			credit6PriceText.text = "N/A";
+			buyPrice = "N/A";
+			unlockBuyPrice = "N/A";
 			isStoreAvail = false;
 		}else{
 			isStoreAvail = true;

@@ -84,7 +84,7 @@ public class locationMenuOperations : MonoBehaviour {
 			// Shrinks back from the doubled scale, covering 8*deltaTime of the remaining gap each
 			// frame.
 			updatedSp.transform.localScale = Vector3.Lerp(updatedSp.transform.localScale,spOrgScale,8*Time.deltaTime);
-			if(updatedSp.transform.localScale.x-spOrgScale.x<=0){
+			if(updatedSp.transform.localScale.x-spOrgScale.x<=0.001f){
 				updatedSp.transform.localScale = spOrgScale;
 				animateSp = false;
 			}

@@ -121,7 +121,8 @@ public class CarRuleTests : GameTest
 	}
 
 	// Gears follow the forward speed (gear speeds 40, 70, 92.5, 109.4 for top speed 160), the
-	// last one the highest; reversing stays in the first. The HUD shows gear + 1.
+	// last one the highest; reversing stays in the first; a released throttle drives no more. The
+	// HUD shows gear + 1.
 	[Fact]
 	public void Gears_FollowForwardSpeed()
 	{
@@ -132,6 +133,9 @@ public class CarRuleTests : GameTest
 		Assert.Equal(2, PlayerCarController.currentGear);
 		Assert.True(GameIstatistics.highSpeedDistance > 0f);
 		Rigidbody body = player.GetComponent<Rigidbody>();
+		// Released, the throttle drives no more: the car coasts down out of the second gear.
+		Run("frames 120");
+		Assert.True(body.velocity.z < 40f, "speed " + body.velocity.z);
 		float[] speeds = { 30f, 45f, 75f, 100f, 150f, -30f };
 		int[] gears = { 0, 1, 2, 3, 4, 0 };
 		for (int i = 0; i < speeds.Length; i++) {

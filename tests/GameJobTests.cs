@@ -123,6 +123,10 @@ public class GameJobTests : GameTest
 		Run("press HANDBRAKE 5");
 		Assert.True(CarDriftEffectControl.isDrifting);
 		Assert.True(car.GetComponent<PlayerCarController>().wheels[2].skidMark.activeSelf);
+		// Pulled again while the grip comes back, the handbrake keeps the lateral drag halved.
+		Run("frames 2", "press HANDBRAKE 5");
+		object drag = typeof(PlayerCarController).GetField("dragMultiplier", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(car.GetComponent<PlayerCarController>());
+		Assert.Equal(1f, ((Vector3)drag).x);
 
 		Run("click Pause", "frames 1");
 		Assert.Equal(GameState.PAUSE, GameData.CURRENT_GAME_STATE);

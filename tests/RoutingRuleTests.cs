@@ -58,7 +58,8 @@ public class RoutingRuleTests : GameTest
 	}
 
 	// RouteManager: the route index is clamped, a new route replaces the old gates, a node on the
-	// path keeps the route, and a node off it draws a new one while the gates stay.
+	// path keeps the route, and a node off it draws a new one and moves the gates onto it while
+	// the finish stays.
 	[Fact]
 	public void RouteManagerClampsRebuildsAndReroutesOnlyOffThePath()
 	{
@@ -85,12 +86,13 @@ public class RoutingRuleTests : GameTest
 
 		routeManager.updateRouteForPlayer(Find<Node>("Node_3"));
 		Run("frames 1");
-		// Node 3 to node 1: down the right road and across the bottom (18 + 15 markers).
+		// Node 3 to node 1: down the right road and across the bottom (18 + 15 markers), with its
+		// one gate at the new path's 20th marker; the rivals keep the route they follow.
 		Assert.Equal(33, line.positions.Count);
 		Assert.Same(route, routeManager.currentRouteList);
 		gates = GameObject.FindGameObjectsWithTag("checkPoint");
-		Assert.Equal(2, gates.Length);
-		Assert.Equal(route[40].getPosition(), gates[1].transform.position);
+		Assert.Single(gates);
+		Assert.Equal(line.positions[20] - Vector3.down * 20f, gates[0].transform.position);
 		Assert.Equal(new Vector3(0f, 0f, 8f), GameObject.FindGameObjectWithTag("finishPoint").transform.position);
 
 		routeManager.updateRouteForPlayer(Find<Node>("Node_4"));
