@@ -13,9 +13,9 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	private Vector3 dragMultiplier = new Vector3(2f, 5f, 1f);
 	private WheelFrictionCurve wfc;
 	private float resetTime = 2f;
-	private float resetTime2 = 3f;
+	private float stuckResetTime = 3f;
 	private float resetTimer;
-	private float resetTimer2;
+	private float stuckResetTimer;
 	public float suspensionRange = 0.1f;
 	public float suspensionDamper = 50f;
 	public float suspensionSpringFront = 18500f;
@@ -44,7 +44,7 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	private Transform[] frontWheels = new Transform[2];
 	private Transform[] backWheels = new Transform[2];
 	private Vector3 carRelativeVelocity = Vector3.zero;
-	private WheelHit wh = default(WheelHit);
+	private WheelHit wh;
 	public static bool RearDriving;
 	public static bool isBreak;
 	private bool isKeyboard;
@@ -115,7 +115,7 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	{
 		// Velocity is converted to local space once, so all steps below share it. CalculateState
 		// must run first so that grounding is current for throttle and steering.
-		carRelativeVelocity = base.transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity);
+		carRelativeVelocity = transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity);
 		CalculateState();
 		UpdateFriction(carRelativeVelocity);
 		UpdateDrag(carRelativeVelocity);
@@ -131,33 +131,32 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	private void SetupWheelColliders()
 	{
 		SetupWheelFrictionCurve();
-		int num = 0;
-		Transform[] componentsInChildren = GetComponentsInChildren<Transform>();
-		foreach (Transform transform in componentsInChildren)
+		int wheelIndex = 0;
+		foreach (Transform child in GetComponentsInChildren<Transform>())
 		{
-			if (transform.name.Equals("Whl_FL"))
+			if (child.name.Equals("Whl_FL"))
 			{
-				wheels[num] = SetupWheel(transform, isFrontWheel: true);
-				num++;
-				frontWheels[0] = transform;
+				wheels[wheelIndex] = SetupWheel(child, isFrontWheel: true);
+				wheelIndex++;
+				frontWheels[0] = child;
 			}
-			else if (transform.name.Equals("Whl_FR"))
+			else if (child.name.Equals("Whl_FR"))
 			{
-				wheels[num] = SetupWheel(transform, isFrontWheel: true);
-				num++;
-				frontWheels[1] = transform;
+				wheels[wheelIndex] = SetupWheel(child, isFrontWheel: true);
+				wheelIndex++;
+				frontWheels[1] = child;
 			}
-			else if (transform.name.Equals("Whl_RL"))
+			else if (child.name.Equals("Whl_RL"))
 			{
-				wheels[num] = SetupWheel(transform, isFrontWheel: false);
-				num++;
-				backWheels[0] = transform;
+				wheels[wheelIndex] = SetupWheel(child, isFrontWheel: false);
+				wheelIndex++;
+				backWheels[0] = child;
 			}
-			else if (transform.name.Equals("Whl_RR"))
+			else if (child.name.Equals("Whl_RR"))
 			{
-				wheels[num] = SetupWheel(transform, isFrontWheel: false);
-				num++;
-				backWheels[1] = transform;
+				wheels[wheelIndex] = SetupWheel(child, isFrontWheel: false);
+				wheelIndex++;
+				backWheels[1] = child;
 			}
 		}
 	}
@@ -172,12 +171,12 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	}
 	private Wheel SetupWheel(Transform wheelTransform, bool isFrontWheel)
 	{
-		GameObject gameObject = new GameObject(wheelTransform.name + " Collider");
-		gameObject.transform.position = wheelTransform.position;
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.rotation = wheelTransform.rotation;
-		gameObject.layer = 24;
-		WheelCollider wheelCollider = gameObject.AddComponent(typeof(WheelCollider)) as WheelCollider;
+		GameObject colliderObject = new GameObject(wheelTransform.name + " Collider");
+		colliderObject.transform.position = wheelTransform.position;
+		colliderObject.transform.parent = transform;
+		colliderObject.transform.rotation = wheelTransform.rotation;
+		colliderObject.layer = 24;
+		WheelCollider wheelCollider = colliderObject.AddComponent<WheelCollider>();
 		wheelCollider.suspensionDistance = suspensionRange;
 		JointSpring suspensionSpring = wheelCollider.suspensionSpring;
 		if (isFrontWheel)
@@ -223,24 +222,23 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	{
 		engineForceValues = new float[numberOfGears];
 		gearSpeeds = new float[numberOfGears];
-		float num = topSpeed;
+		float speedLeft = topSpeed;
 		for (int i = 0; i < numberOfGears; i++)
 		{
 			if (i > 0)
 			{
-				gearSpeeds[i] = num / 4f + gearSpeeds[i - 1];
+				gearSpeeds[i] = speedLeft / 4f + gearSpeeds[i - 1];
 			}
 			else
 			{
-				gearSpeeds[i] = num / 4f;
+				gearSpeeds[i] = speedLeft / 4f;
 			}
-			num -= num / 4f;
+			speedLeft -= speedLeft / 4f;
 		}
-		float num2 = topSpeed / gearSpeeds[gearSpeeds.Length - 1];
+		float forceCoef = topSpeed / gearSpeeds[gearSpeeds.Length - 1];
 		for (int j = 0; j < numberOfGears; j++)
 		{
-			float num3 = gearSpeeds[j] * gearSpeeds[j];
-			engineForceValues[j] = num3 * num2;
+			engineForceValues[j] = gearSpeeds[j] * gearSpeeds[j] * forceCoef;
 		}
 	}
 	private void GetTouchInput()
@@ -307,14 +305,14 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			return;
 		}
 		isNitro = false;
-		float num = 0f;
+		float driftRefill = 0f;
 		if (CarDriftEffectControl.isDrifting && handbrake && GameIstatistics.currentSpeed > 20f)
 		{
-			num = 0.05f;
+			driftRefill = 0.05f;
 		}
 		// Refill is 0.05 per second plus the upgrade, plus 0.05 more while drifting with the
 		// handbrake above 20.
-		nitroFuelVal += (0.05f + baseCarControl.nitroUpgrade + num) * Time.deltaTime;
+		nitroFuelVal += (0.05f + baseCarControl.nitroUpgrade + driftRefill) * Time.deltaTime;
 		nitroFuelVal = Mathf.Clamp(nitroFuelVal, 0f, 2f);
 	}
 	private void CheckHandbrake()
@@ -357,7 +355,7 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	private void Check_If_Car_Is_Flipped()
 	{
 		// A roll past 80° either way counts as flipped. Two seconds flipped triggers a reset.
-		if (base.transform.localEulerAngles.z > 80f && base.transform.localEulerAngles.z < 280f)
+		if (transform.localEulerAngles.z > 80f && transform.localEulerAngles.z < 280f)
 		{
 			resetTimer += Time.deltaTime;
 		}
@@ -371,11 +369,11 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			// and speed is under 10. Three seconds triggers a reset.
 			if ((!canSteer || !canDrive) && GameIstatistics.currentSpeed < 10f)
 			{
-				resetTimer2 += Time.deltaTime;
+				stuckResetTimer += Time.deltaTime;
 			}
 			else
 			{
-				resetTimer2 = 0f;
+				stuckResetTimer = 0f;
 			}
 		}
 		if (resetTimer > resetTime)
@@ -383,61 +381,61 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			resetTimer = 0f;
 			FlipCar(0);
 		}
-		if (resetTimer2 > resetTime2)
+		if (stuckResetTimer > stuckResetTime)
 		{
-			resetTimer2 = 0f;
+			stuckResetTimer = 0f;
 			FlipCar(1);
 		}
 	}
-	private void FlipCar(int t)
+	private void FlipCar(int resetType)
 	{
-		if ((bool)nearestRoadMarker)
+		if (nearestRoadMarker)
 		{
-			base.transform.position = nearestRoadMarker.getPosition() + Vector3.up * 0.5f;
-			if (t == 1)
+			transform.position = nearestRoadMarker.getPosition() + Vector3.up * 0.5f;
+			if (resetType == 1)
 			{
 				// A stuck reset aligns the car with the marker's yaw.
-				base.transform.localRotation = Quaternion.Euler(new Vector3(0f, nearestRoadMarker.transform.localRotation.eulerAngles.y, 0f));
+				transform.localRotation = Quaternion.Euler(new Vector3(0f, nearestRoadMarker.transform.localRotation.eulerAngles.y, 0f));
 			}
 			else
 			{
 				// The look rotation keeps the heading but levels the roll.
-				base.transform.rotation = Quaternion.LookRotation(base.transform.forward);
+				transform.rotation = Quaternion.LookRotation(transform.forward);
 			}
 		}
 		else
 		{
-			base.transform.position += Vector3.up * 0.5f;
-			if (t == 1)
+			transform.position += Vector3.up * 0.5f;
+			if (resetType == 1)
 			{
-				base.transform.localRotation = Quaternion.Euler(Vector3.zero);
+				transform.localRotation = Quaternion.Euler(Vector3.zero);
 			}
 			else
 			{
-				base.transform.rotation = Quaternion.LookRotation(base.transform.forward);
+				transform.rotation = Quaternion.LookRotation(transform.forward);
 			}
 		}
 		GetComponent<Rigidbody>().velocity = Vector3.zero;
 		GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 		resetTimer = 0f;
 		currentEnginePower = 0f;
-		if (PlayerCarController.OnCarFlipped != null)
+		if (OnCarFlipped != null)
 		{
-			PlayerCarController.OnCarFlipped();
+			OnCarFlipped();
 		}
 	}
 	private void UpdateGraphics(Vector3 relativeVelocity)
 	{
 		wheelCount = 0f;
 		// The change in local velocity since the last frame drives the body's lean.
-		float num = old_gX - relativeVelocity.x;
+		float deltaX = old_gX - relativeVelocity.x;
 		old_gX = relativeVelocity.x;
-		float num2 = old_gZ - relativeVelocity.z;
+		float deltaZ = old_gZ - relativeVelocity.z;
 		old_gZ = relativeVelocity.z;
 		if (canDrive && canSteer)
 		{
-			current_gX = Mathf.Clamp(Mathf.Lerp(current_gX, num, 3f * Time.deltaTime), -0.5f, 0.5f);
-			current_gZ = Mathf.Clamp(Mathf.Lerp(current_gZ, num2, 3f * Time.deltaTime), -2f, 2f);
+			current_gX = Mathf.Clamp(Mathf.Lerp(current_gX, deltaX, 3f * Time.deltaTime), -0.5f, 0.5f);
+			current_gZ = Mathf.Clamp(Mathf.Lerp(current_gZ, deltaZ, 3f * Time.deltaTime), -2f, 2f);
 		}
 		else
 		{
@@ -446,8 +444,7 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 		}
 		baseCarControl.playerBodyTrans.localRotation = Quaternion.Euler(current_gZ * 1.75f, 0f, current_gX * 4f);
 		baseCarControl.playerBodyTrans.localPosition = Vector3.up * Mathf.Abs(current_gZ + current_gX) * 0.03f;
-		Wheel[] array = wheels;
-		foreach (Wheel wheel in array)
+		foreach (Wheel wheel in wheels)
 		{
 			WheelCollider collider = wheel.collider;
 			if (collider.GetGroundHit(out wh))
@@ -476,14 +473,14 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			if (wheel.steerWheel)
 			{
 				Vector3 localEulerAngles = wheel.wheelGraphic.localEulerAngles;
-				localEulerAngles.y = steer * (float)maximumTurn * 10f;
-				wheel.wheelGraphic.localEulerAngles = localEulerAngles - Vector3.up * (0f - wheel.wheelGraphic.localEulerAngles.z);
-				// Ground speed / radius gives rad/s, and 57.29578 converts it to degrees.
-				wheel.wheelGraphic.Rotate(Vector3.right * (wheel.groundSpeed.magnitude / wheel.wheelRadius) * Time.deltaTime * 57.29578f);
+				localEulerAngles.y = steer * maximumTurn * 10f;
+				wheel.wheelGraphic.localEulerAngles = localEulerAngles - Vector3.up * -wheel.wheelGraphic.localEulerAngles.z;
+				// Ground speed / radius gives rad/s, and Rad2Deg converts it to degrees.
+				wheel.wheelGraphic.Rotate(Vector3.right * (wheel.groundSpeed.magnitude / wheel.wheelRadius) * Time.deltaTime * Mathf.Rad2Deg);
 			}
 			else if (!handbrake && wheel.driveWheel)
 			{
-				wheel.wheelGraphic.Rotate(Vector3.right * (wheel.groundSpeed.magnitude / wheel.wheelRadius) * Time.deltaTime * 57.29578f);
+				wheel.wheelGraphic.Rotate(Vector3.right * (wheel.groundSpeed.magnitude / wheel.wheelRadius) * Time.deltaTime * Mathf.Rad2Deg);
 			}
 		}
 		if (wheelCount == 0f)
@@ -510,44 +507,43 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	private void UpdateDrag(Vector3 relativeVelocity)
 	{
 		// Drag is quadratic on every local axis, opposing the velocity.
-		Vector3 a = new Vector3((0f - relativeVelocity.x) * Mathf.Abs(relativeVelocity.x), (0f - relativeVelocity.y) * Mathf.Abs(relativeVelocity.y), (0f - relativeVelocity.z) * Mathf.Abs(relativeVelocity.z));
-		Vector3 vector = Vector3.Scale(a, dragMultiplier);
+		Vector3 quadratic = new Vector3(-relativeVelocity.x * Mathf.Abs(relativeVelocity.x), -relativeVelocity.y * Mathf.Abs(relativeVelocity.y), -relativeVelocity.z * Mathf.Abs(relativeVelocity.z));
+		Vector3 drag = Vector3.Scale(quadratic, dragMultiplier);
 		// Lateral drag is scaled by topSpeed / |v|; a car at rest has none to scale.
 		if (relativeVelocity.magnitude > 0f)
 		{
-			vector.x *= topSpeed / relativeVelocity.magnitude;
+			drag.x *= topSpeed / relativeVelocity.magnitude;
 		}
 		// Under 5 units of sideways speed without the handbrake, linear drag replaces the scaled
 		// quadratic term.
 		if (Mathf.Abs(relativeVelocity.x) < 5f && !handbrake)
 		{
-			vector.x = (0f - relativeVelocity.x) * dragMultiplier.x;
+			drag.x = -relativeVelocity.x * dragMultiplier.x;
 		}
-		float num = 1f;
+		float groundCoef = 1f;
 		// Drag is halved while no drive wheel touches the ground.
 		if (!canDrive)
 		{
-			num = 0.5f;
+			groundCoef = 0.5f;
 		}
-		GetComponent<Rigidbody>().AddForce(base.transform.TransformDirection(vector) * GetComponent<Rigidbody>().mass * num * Time.deltaTime);
+		GetComponent<Rigidbody>().AddForce(transform.TransformDirection(drag) * GetComponent<Rigidbody>().mass * groundCoef * Time.deltaTime);
 	}
 	private void UpdateFriction(Vector3 relativeVelocity)
 	{
 		// Grip falls with the square of sideways speed. At 10 units sideways the peak is 280 - 100
 		// = 180 and the tail is 130 - 50 = 80. The peak reaches 0 at about 16.7.
-		float num = relativeVelocity.x * relativeVelocity.x;
-		float num2 = 280f + baseCarControl.steeringUpgrade;
-		float num3 = 130f + baseCarControl.steeringUpgrade;
+		float sideSqr = relativeVelocity.x * relativeVelocity.x;
+		float extremum = 280f + baseCarControl.steeringUpgrade;
+		float asymptote = 130f + baseCarControl.steeringUpgrade;
 		// Near standstill, very high grip keeps a parked car from sliding.
 		if (GameIstatistics.currentSpeed < 5f)
 		{
-			num2 = 10000f;
-			num3 = 5000f;
+			extremum = 10000f;
+			asymptote = 5000f;
 		}
-		wfc.extremumValue = Mathf.Clamp(num2 - num, 0f, num2);
-		wfc.asymptoteValue = Mathf.Clamp(num3 - num / 2f, 0f, num3);
-		Wheel[] array = wheels;
-		foreach (Wheel wheel in array)
+		wfc.extremumValue = Mathf.Clamp(extremum - sideSqr, 0f, extremum);
+		wfc.asymptoteValue = Mathf.Clamp(asymptote - sideSqr / 2f, 0f, asymptote);
+		foreach (Wheel wheel in wheels)
 		{
 			// One curve serves both sideways and forward friction.
 			wheel.collider.sidewaysFriction = wfc;
@@ -556,7 +552,7 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	}
 	private void CalculateEnginePower(Vector3 relativeVelocity)
 	{
-		float value = 0f;
+		float normPower = 0f;
 		if (throttle == 0f)
 		{
 			currentEnginePower = 0f;
@@ -565,8 +561,8 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 		{
 			// Power is normalised so that 2 equals the top gear's force. Ramp-up is fast at low
 			// power and slow near the top.
-			value = currentEnginePower / engineForceValues[engineForceValues.Length - 1] * 2f;
-			currentEnginePower += Time.deltaTime * 200f * EvaluateNormPower(value);
+			normPower = currentEnginePower / engineForceValues[engineForceValues.Length - 1] * 2f;
+			currentEnginePower += Time.deltaTime * 200f * EvaluateNormPower(normPower);
 		}
 		else
 		{
@@ -588,8 +584,7 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 	{
 		canDrive = false;
 		canSteer = false;
-		Wheel[] array = wheels;
-		foreach (Wheel wheel in array)
+		foreach (Wheel wheel in wheels)
 		{
 			if (wheel.collider.isGrounded)
 			{
@@ -624,32 +619,32 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 		}
 		if (canDrive)
 		{
-			float num = 0f;
-			float num2 = 0f;
+			float driveForce = 0f;
+			float brakeForce = 0f;
 			if (HaveTheSameSign(relativeVelocity.z, throttle))
 			{
 				if (!handbrake)
 				{
-					float num3 = 1f;
+					float slopeCoef = 1f;
 					// DeltaAngle maps pitch to -180..180. A negative pitch boosts force by |pitch|
 					// / 30, or / 20 in gear 0, so -15° gives 1.5×.
-					float num4 = Mathf.DeltaAngle(0f, base.transform.localEulerAngles.x);
-					float num5 = 30f;
+					float pitch = Mathf.DeltaAngle(0f, transform.localEulerAngles.x);
+					float pitchDivisor = 30f;
 					if (currentGear == 0)
 					{
-						num5 = 20f;
+						pitchDivisor = 20f;
 					}
-					if (num4 < 0f)
+					if (pitch < 0f)
 					{
-						num3 = 1f + Mathf.Abs(num4) / num5;
+						slopeCoef = 1f + Mathf.Abs(pitch) / pitchDivisor;
 					}
 					if (isNitro)
 					{
-						num = Mathf.Sign(throttle) * currentEnginePower * GetComponent<Rigidbody>().mass * ((0.5f + baseCarControl.acceUpgrade) * 1.25f * num3);
+						driveForce = Mathf.Sign(throttle) * currentEnginePower * GetComponent<Rigidbody>().mass * ((0.5f + baseCarControl.acceUpgrade) * 1.25f * slopeCoef);
 					}
 					else
 					{
-						num = Mathf.Sign(throttle) * currentEnginePower * GetComponent<Rigidbody>().mass * ((0.5f + baseCarControl.acceUpgrade) * num3);
+						driveForce = Mathf.Sign(throttle) * currentEnginePower * GetComponent<Rigidbody>().mass * ((0.5f + baseCarControl.acceUpgrade) * slopeCoef);
 					}
 				}
 			}
@@ -657,13 +652,13 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			{
 				// While rolling backward, forward throttle brakes hard at 0.8 + upgrade. A
 				// forward-moving car braking uses 0.1 + upgrade.
-				num2 = Mathf.Sign(throttle) * engineForceValues[0] * GetComponent<Rigidbody>().mass * (0.8f + baseCarControl.brakeUpgrade);
+				brakeForce = Mathf.Sign(throttle) * engineForceValues[0] * GetComponent<Rigidbody>().mass * (0.8f + baseCarControl.brakeUpgrade);
 			}
 			else
 			{
-				num2 = Mathf.Sign(throttle) * engineForceValues[0] * GetComponent<Rigidbody>().mass * (0.1f + baseCarControl.brakeUpgrade);
+				brakeForce = Mathf.Sign(throttle) * engineForceValues[0] * GetComponent<Rigidbody>().mass * (0.1f + baseCarControl.brakeUpgrade);
 			}
-			GetComponent<Rigidbody>().AddForce(base.transform.forward * Time.deltaTime * (num + num2));
+			GetComponent<Rigidbody>().AddForce(transform.forward * Time.deltaTime * (driveForce + brakeForce));
 		}
 		if (throttle != 0f)
 		{
@@ -682,24 +677,24 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 		{
 			// This works out to 3 / cos(steer * 30°). It is 3 at steer 0 and about 3.46 at full
 			// lock, and it sets both the pivot's side offset and the divisor of the turn rate.
-			float num = 3f / Mathf.Sin((90f - steer * 30f) * ((float)Mathf.PI / 180f));
-			float num2 = EvaluateSpeedToTurn(GetComponent<Rigidbody>().velocity.magnitude) / 10f;
+			float pivotOffset = 3f / Mathf.Sin((90f - steer * 30f) * Mathf.Deg2Rad);
+			float maxTurn = EvaluateSpeedToTurn(GetComponent<Rigidbody>().velocity.magnitude) / 10f;
 			// The yaw rate is capped by a speed-dependent limit. At standstill the cap is
 			// maximumTurn / 10 = 1.5, and above topSpeed / 2 it is minimumTurn / 10 = 1.0.
-			float num3 = Mathf.Clamp(relativeVelocity.z / num, 0f - num2, num2) * 1.5f;
-			Vector3 vector = base.transform.TransformDirection(Vector3.back * 2f);
-			base.transform.RotateAround(base.transform.position + vector + base.transform.right * num * steer, base.transform.up, num3 * 57.29578f * Time.deltaTime * steer * 4f);
+			float turn = Mathf.Clamp(relativeVelocity.z / pivotOffset, -maxTurn, maxTurn) * 1.5f;
+			Vector3 backOffset = transform.TransformDirection(Vector3.back * 2f);
+			transform.RotateAround(transform.position + backOffset + transform.right * pivotOffset * steer, transform.up, turn * Mathf.Rad2Deg * Time.deltaTime * steer * 4f);
 			// Extra drift rotation runs while lateral drag is below its initial value (handbrake
 			// held or still easing back), or when steering past 0.25 without full throttle.
 			if (initialDragMultiplierX > dragMultiplier.x || (throttle < 1f && Mathf.Abs(steer) > 0.25f))
 			{
 				// This reads extraRotCoef from the previous frame, before the branches below
 				// update it.
-				float num4 = Mathf.Sign(steer) * extraRotCoef;
-				float num5 = GameIstatistics.currentSpeed / topSpeed;
+				float spinDirection = Mathf.Sign(steer) * extraRotCoef;
+				float speedRatio = GameIstatistics.currentSpeed / topSpeed;
 				if (handbrake)
 				{
-					if (num5 < 0.35f)
+					if (speedRatio < 0.35f)
 					{
 						// A handbrake turn at under 35% of topSpeed slowly builds the coefficient
 						// toward 50, at a rate of 0.2 per second.
@@ -724,16 +719,16 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 					// when there is no steering input.
 					if (GetComponent<Rigidbody>().angularVelocity.y < 1f)
 					{
-						num4 = UnityEngine.Random.Range(-1f, 1f);
+						spinDirection = Random.Range(-1f, 1f);
 					}
 					else
 					{
-						num4 = GetComponent<Rigidbody>().angularVelocity.y;
+						spinDirection = GetComponent<Rigidbody>().angularVelocity.y;
 					}
 				}
 				// The car rotates about the midpoint of the front wheels, scaled by speed × (1 -
 				// speed ratio), so the effect fades toward topSpeed.
-				base.transform.RotateAround(base.transform.TransformPoint((frontWheels[0].localPosition + frontWheels[1].localPosition) * 0.5f), base.transform.up, GetComponent<Rigidbody>().velocity.magnitude * Mathf.Clamp01(1f - num5) * num4 * Time.deltaTime * 2f);
+				transform.RotateAround(transform.TransformPoint((frontWheels[0].localPosition + frontWheels[1].localPosition) * 0.5f), transform.up, GetComponent<Rigidbody>().velocity.magnitude * Mathf.Clamp01(1f - speedRatio) * spinDirection * Time.deltaTime * 2f);
 			}
 			else
 			{
@@ -767,8 +762,8 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 		{
 			return minimumTurn;
 		}
-		float num = 1f - speed / (topSpeed / 2f);
-		return (float)minimumTurn + num * (float)(maximumTurn - minimumTurn);
+		float slowness = 1f - speed / (topSpeed / 2f);
+		return minimumTurn + slowness * (maximumTurn - minimumTurn);
 	}
 	/// <summary>
 	/// Below 1 the result falls from 10 to about 1. From 1 it falls from 1.0 to 0.1 at 2, and it
@@ -802,37 +797,36 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			return;
 		}
 		int mask = 1 << LayerMask.NameToLayer("roadMarker");
-		Collider[] array = Physics.OverlapSphere(base.transform.position, 100f, mask);
-		float num = 9999f;
-		float num2 = 9999f;
-		RoadMarker roadMarker = null;
-		RoadMarker roadMarker2 = null;
-		Collider[] array2 = array;
-		foreach (Collider collider in array2)
+		Collider[] colliders = Physics.OverlapSphere(transform.position, 100f, mask);
+		float minFrontDistance = 9999f;
+		float minDistance = 9999f;
+		RoadMarker frontMarker = null;
+		RoadMarker fallbackMarker = null;
+		foreach (Collider markerCollider in colliders)
 		{
 			// This is the offset along the car's forward axis only; sideways distance is ignored.
-			float num3 = Vector3.Dot(Vector3.forward, base.transform.InverseTransformPoint(collider.transform.position));
-			if (num3 >= 0f && num3 < num)
+			float frontDistance = Vector3.Dot(Vector3.forward, transform.InverseTransformPoint(markerCollider.transform.position));
+			if (frontDistance >= 0f && frontDistance < minFrontDistance)
 			{
-				num = num3;
-				roadMarker = collider.transform.GetComponent<RoadMarker>();
+				minFrontDistance = frontDistance;
+				frontMarker = markerCollider.transform.GetComponent<RoadMarker>();
 			}
 			// The fallback keeps the smallest forward offset, which is the marker furthest behind.
-			if (num3 < num2)
+			if (frontDistance < minDistance)
 			{
-				num2 = num3;
-				roadMarker2 = collider.transform.GetComponent<RoadMarker>();
+				minDistance = frontDistance;
+				fallbackMarker = markerCollider.transform.GetComponent<RoadMarker>();
 			}
 		}
-		if (roadMarker != null)
+		if (frontMarker != null)
 		{
-			nearestRoadMarker = roadMarker;
+			nearestRoadMarker = frontMarker;
 		}
-		else if (roadMarker2 != null)
+		else if (fallbackMarker != null)
 		{
-			nearestRoadMarker = roadMarker2;
+			nearestRoadMarker = fallbackMarker;
 		}
-		if (roadMarker == null && roadMarker2 == null)
+		if (frontMarker == null && fallbackMarker == null)
 		{
 			Debug.Log("Nearest RoadMarker Couldnt Find!!!");
 		}
@@ -844,19 +838,19 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			GameIstatistics.raceTime += Time.deltaTime;
 			// currentSpeed is written here in Update and read by friction, nitro and reset checks.
 			GameIstatistics.currentSpeed = GetComponent<Rigidbody>().velocity.magnitude;
-			float num = GameIstatistics.currentSpeed * Time.deltaTime;
-			GameIstatistics.distance += num;
+			float stepDistance = GameIstatistics.currentSpeed * Time.deltaTime;
+			GameIstatistics.distance += stepDistance;
 			if (CarDriftEffectControl.isDrifting)
 			{
-				GameIstatistics.driftDistance += num;
+				GameIstatistics.driftDistance += stepDistance;
 			}
 			if (GameIstatistics.currentSpeed > 50f)
 			{
-				GameIstatistics.highSpeedDistance += num;
+				GameIstatistics.highSpeedDistance += stepDistance;
 			}
 			if (CarDriftEffectControl.carIsInBadGround)
 			{
-				GameIstatistics.dirtyGroundDistance += num;
+				GameIstatistics.dirtyGroundDistance += stepDistance;
 			}
 		}
 	}
@@ -907,8 +901,8 @@ public class PlayerCarController : MonoBehaviour, ICarControl
 			nitroFuelVal = Mathf.Clamp(nitroFuelVal + 0.5f * Time.deltaTime, 0f, 2f);
 			// In the air the car eases toward 25° pitch at its current yaw, and drag is dropped to
 			// 0.
-			Quaternion b = Quaternion.Euler(new Vector3(25f, base.transform.eulerAngles.y, 0f));
-			base.transform.localRotation = Quaternion.Slerp(base.transform.localRotation, b, 1f * Time.deltaTime);
+			Quaternion airRotation = Quaternion.Euler(new Vector3(25f, transform.eulerAngles.y, 0f));
+			transform.localRotation = Quaternion.Slerp(transform.localRotation, airRotation, 1f * Time.deltaTime);
 			GetComponent<Rigidbody>().angularVelocity = Vector3.Lerp(GetComponent<Rigidbody>().angularVelocity, Vector3.zero, 3f * Time.deltaTime);
 			GetComponent<Rigidbody>().drag = 0f;
 		}
