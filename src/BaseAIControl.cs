@@ -25,8 +25,8 @@ public abstract class BaseAIControl : MonoBehaviour
 	protected PlayerCarController playerController;
 	protected Transform mainCamera;
 	protected Vector3 dragMultiplier = new Vector3(2f, 5f, 1f);
-	protected int layerMask1;
-	protected int layerMask2;
+	protected int obstacleMask;
+	protected int playerMask;
 	//Local ray origins at the front of the car
 	protected Vector3 rayStartPoint_FL;
 	protected Vector3 rayStartPoint_FM;
@@ -207,10 +207,10 @@ public abstract class BaseAIControl : MonoBehaviour
 		steer = Mathf.Clamp(targetSteer + hitAngle, -1f, 1f);
 
 		Vector3 localVelocity = trans.InverseTransformDirection(_rigidbody.velocity);
-		float pivotOffset = 3f / Mathf.Sin((90f - steer * 30f) * ((float)Mathf.PI / 180f));
+		float pivotOffset = 3f / Mathf.Sin((90f - steer * 30f) * Mathf.Deg2Rad);
 		float maxTurn = EvaluateSpeedToTurn(_rigidbody.velocity.magnitude) / 10f;
 		float turn = Mathf.Clamp(localVelocity.z / pivotOffset, -maxTurn, maxTurn) * 1.5f;
-		trans.RotateAround(trans.position + trans.TransformDirection(Vector3.back * 2f) + trans.right * pivotOffset * steer, trans.up, turn * 57.29578f * Time.deltaTime * steer * 4f);
+		trans.RotateAround(trans.position + trans.TransformDirection(Vector3.back * 2f) + trans.right * pivotOffset * steer, trans.up, turn * Mathf.Rad2Deg * Time.deltaTime * steer * 4f);
 
 		// Turning hard at speed smokes the wheels.
 		isDrift = Mathf.Abs(steer) > 0.5f && localVelocity.z > 20f;
@@ -303,7 +303,7 @@ public abstract class BaseAIControl : MonoBehaviour
 			if (wheel.collider.GetGroundHit(out hit))
 			{
 				float groundSpeed = Vector3.Dot(_rigidbody.GetPointVelocity(hit.point), trans.forward);
-				wheel.wheelGraphic.Rotate(Vector3.right * (groundSpeed / wheel.wheelRadius) * Time.deltaTime * 57.29578f);
+				wheel.wheelGraphic.Rotate(Vector3.right * (groundSpeed / wheel.wheelRadius) * Time.deltaTime * Mathf.Rad2Deg);
 			}
 		}
 	}

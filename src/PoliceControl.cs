@@ -31,7 +31,7 @@ public class PoliceControl : BaseAIControl,IAIControl,ICarControl
 	private float targetDistance;
 
 	Vector3 targetVec = Vector3.zero;
-	int layerMask3;
+	int sideObstacleMask;
 
 	AudioSource soundSiren;
 
@@ -50,14 +50,14 @@ public class PoliceControl : BaseAIControl,IAIControl,ICarControl
 		mainCamera = GameObject.FindGameObjectWithTag ("MainCamera").transform;
 		GameObject.Find ("IAManagerObj").GetComponent<IAManager> ().iaObjects.Add (this);
 	
-		layerMask1 = (1 << LayerMask.NameToLayer ("vehicle")) + (1 << LayerMask.NameToLayer ("Default")) + (1 << LayerMask.NameToLayer ("lowDistanceObj"))
+		obstacleMask = (1 << LayerMask.NameToLayer ("vehicle")) + (1 << LayerMask.NameToLayer ("Default")) + (1 << LayerMask.NameToLayer ("lowDistanceObj"))
 			+ (1 << LayerMask.NameToLayer ("player")) + (1 << LayerMask.NameToLayer ("sideBarrier"));
 
-		layerMask2 = (1 << LayerMask.NameToLayer ("player"));
+		playerMask = (1 << LayerMask.NameToLayer ("player"));
 
-		// Same as layerMask1 but without sideBarrier, so the two straight side rays ignore
+		// Same as obstacleMask but without sideBarrier, so the two straight side rays ignore
 		// barriers while the angled rays and the front ray still see them.
-		layerMask3 = (1 << LayerMask.NameToLayer ("vehicle")) + (1 << LayerMask.NameToLayer ("Default")) + (1 << LayerMask.NameToLayer ("lowDistanceObj"))
+		sideObstacleMask = (1 << LayerMask.NameToLayer ("vehicle")) + (1 << LayerMask.NameToLayer ("Default")) + (1 << LayerMask.NameToLayer ("lowDistanceObj"))
 			+ (1 << LayerMask.NameToLayer ("player"));
 
 		// Local ray origins at the front-left corner, the front centre and the front-right corner,
@@ -175,13 +175,13 @@ public class PoliceControl : BaseAIControl,IAIControl,ICarControl
 		//Left_Front
 		if (Physics.Raycast (trans.position + transform.TransformDirection (rayStartPoint_FL),
 		                    trans.TransformDirection ((Vector3.forward + Vector3.left * .75f)), out hit,
-		                    hitRotationDistance,layerMask1) && !hit.transform.tag.Equals("Player")){
+		                    hitRotationDistance,obstacleMask) && !hit.transform.tag.Equals("Player")){
 			leftDistance  = hit.distance;
 			angle += Mathf.Min(hitRotationDistance,hitRotationDistance / hit.distance) * 0.02f;
 		}
 
 		//Left
-		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FL),trans.TransformDirection(Vector3.forward),out hit,hitRotationDistance,layerMask3)
+		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FL),trans.TransformDirection(Vector3.forward),out hit,hitRotationDistance,sideObstacleMask)
 		   && !hit.transform.tag.Equals("Player")){
 			rotHitDist = Mathf.Min(hitRotationDistance,hitRotationDistance / hit.distance) * 0.03f;
 			angle += rotHitDist;
@@ -189,7 +189,7 @@ public class PoliceControl : BaseAIControl,IAIControl,ICarControl
 		}
 
 		//Front
-		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FM),trans.TransformDirection(Vector3.forward),out hit,hitDistance,layerMask1)
+		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FM),trans.TransformDirection(Vector3.forward),out hit,hitDistance,obstacleMask)
 		   && !hit.transform.tag.Equals("Player")){
 			isBrake = true;
 			// With hitDistance 20 and a hit at 10, the coefficient is min(20, 2) * 0.25 = 0.5.
@@ -197,7 +197,7 @@ public class PoliceControl : BaseAIControl,IAIControl,ICarControl
 		}
 
 		//Right
-		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FR),trans.TransformDirection(Vector3.forward),out hit,hitRotationDistance,layerMask3)
+		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FR),trans.TransformDirection(Vector3.forward),out hit,hitRotationDistance,sideObstacleMask)
 		   && !hit.transform.tag.Equals("Player")){
 			rotHitDist = Mathf.Min(hitRotationDistance,hitRotationDistance / hit.distance) * 0.03f;
 			angle -= rotHitDist;
@@ -207,7 +207,7 @@ public class PoliceControl : BaseAIControl,IAIControl,ICarControl
 		//Right_Front
 		if (Physics.Raycast (trans.position + transform.TransformDirection (rayStartPoint_FR),
 		                    trans.TransformDirection ((Vector3.forward + Vector3.right * .75f)), out hit,
-		                    hitRotationDistance,layerMask1) && !hit.transform.tag.Equals("Player")){
+		                    hitRotationDistance,obstacleMask) && !hit.transform.tag.Equals("Player")){
 			rightDistance = hit.distance;
 			angle -= Mathf.Min(hitRotationDistance,hitRotationDistance / hit.distance) * 0.02f;
 		}
@@ -322,35 +322,36 @@ public class PoliceControl : BaseAIControl,IAIControl,ICarControl
 			// reached steps along the new group instead of branching again.
 			if (!roadChanged && currentRoadMarker.connectedMarkers != null && currentRoadMarker.connectedMarkers.Length > 0) {
 				roadChanged = true;
-				float minDist = 99999f;
-				float minDist2 = 99999f;
+				float minSameRoadDist = 99999f;
+				float minOtherRoadDist = 99999f;
 
 				float dist = 0f;
-				RoadMarker marker = null;
-				RoadMarker marker2 = null;
+				RoadMarker sameRoadMarker = null;
+				RoadMarker otherRoadMarker = null;
 				foreach (Transform t in currentRoadMarker.connectedMarkers) {
 
-					RoadMarker marker3 = t.GetComponent<RoadMarker> ();
+					RoadMarker connectedMarker = t.GetComponent<RoadMarker> ();
 					dist = Vector3.Distance (t.position, playerTrans.position);	
 
-					// isSameParentRoad is fixed for the whole loop, so only one of marker or
-					// marker2 is filled. Either way it is the connected marker nearest the player.
+					// isSameParentRoad is fixed for the whole loop, so only one of sameRoadMarker
+					// or otherRoadMarker is filled. Either way it is the connected marker nearest
+					// the player.
 					if (isSameParentRoad) {
-						if (dist < minDist) {
-							minDist = dist;
-							marker = marker3;
+						if (dist < minSameRoadDist) {
+							minSameRoadDist = dist;
+							sameRoadMarker = connectedMarker;
 						}
 					} else {
-						if (dist < minDist2) {
-							minDist2 = dist;
-							marker2 = marker3;
+						if (dist < minOtherRoadDist) {
+							minOtherRoadDist = dist;
+							otherRoadMarker = connectedMarker;
 						}
 					}
 				}
-				if (marker != null) {
-					currentRoadMarker = marker;
-				} else if (marker2 != null) {
-					currentRoadMarker = marker2;	
+				if (sameRoadMarker != null) {
+					currentRoadMarker = sameRoadMarker;
+				} else if (otherRoadMarker != null) {
+					currentRoadMarker = otherRoadMarker;	
 				} 
 				currentRoadMarkerIndex = currentRoadMarker.index;
 				currentRoadMarkerGroup = currentRoadMarker.transform.parent.GetComponent<RoadMarkerGroup> ();
@@ -400,28 +401,28 @@ public class PoliceControl : BaseAIControl,IAIControl,ICarControl
 		int layerMask = (1 << LayerMask.NameToLayer ("roadMarker"));
 		
 		Collider[] colliders = Physics.OverlapSphere (sourceTrans.position, 100f, layerMask);
-		float minDist = 9999;
-		float minDist2 = 9999;
-		RoadMarker rM2 = null;
-		RoadMarker rM22 = null;
+		float minFrontDistance = 9999;
+		float minDistance = 9999;
+		RoadMarker frontMarker = null;
+		RoadMarker fallbackMarker = null;
 		
 		foreach (Collider item in colliders) {
-			float tmp2 = getTargetFrontOfDistance(sourceTrans,item.transform.position);
-			if(tmp2 >= 0 && tmp2 < minDist){
-				minDist = tmp2;
-				rM2 = item.transform.GetComponent<RoadMarker>();
+			float frontDistance = getTargetFrontOfDistance(sourceTrans,item.transform.position);
+			if(frontDistance >= 0 && frontDistance < minFrontDistance){
+				minFrontDistance = frontDistance;
+				frontMarker = item.transform.GetComponent<RoadMarker>();
 			}
-			if(tmp2 < minDist2){
-				minDist2 = tmp2;
-				rM22 = item.transform.GetComponent<RoadMarker>();
+			if(frontDistance < minDistance){
+				minDistance = frontDistance;
+				fallbackMarker = item.transform.GetComponent<RoadMarker>();
 			}
 		}
 		
-		if (rM2 != null) {
-			return rM2;		
-		} else if (rM22 != null) {
-			return rM22;
-		} else if (rM2 == null && rM22 == null) {
+		if (frontMarker != null) {
+			return frontMarker;		
+		} else if (fallbackMarker != null) {
+			return fallbackMarker;
+		} else if (frontMarker == null && fallbackMarker == null) {
 			throw new Exception("Nearest RoadMarker Couldnt Find!!!");
 		}
 

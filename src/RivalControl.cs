@@ -28,7 +28,7 @@ public class RivalControl : BaseAIControl,IAIControl,ICarControl
 	
 		GameObject.Find ("IAManagerObj").GetComponent<IAManager> ().iaObjects.Add (this);
 
-		layerMask1 = (1<<LayerMask.NameToLayer ("vehicle")) + (1 << LayerMask.NameToLayer ("Default")) + (1 << LayerMask.NameToLayer ("player")) + (1 << LayerMask.NameToLayer ("lowDistanceObj"))
+		obstacleMask = (1<<LayerMask.NameToLayer ("vehicle")) + (1 << LayerMask.NameToLayer ("Default")) + (1 << LayerMask.NameToLayer ("player")) + (1 << LayerMask.NameToLayer ("lowDistanceObj"))
 			+ (1 << LayerMask.NameToLayer ("sideBarrier"));
 
 		rayStartPoint_FL = Vector3.left * baseCarControl.carWidth + Vector3.forward * baseCarControl.carHeight + Vector3.up * .7f;
@@ -39,7 +39,7 @@ public class RivalControl : BaseAIControl,IAIControl,ICarControl
 
 		// Every mode but interceptor sets a route target here. Interceptor mode needs
 		// setCurrentRoadMarkerValues called before the first target is reached, because
-		// checkForNewTarget2 reads currentRoadMarker.
+		// checkForNewRoamTarget reads currentRoadMarker.
 		if (GameData.CURRENT_GAME_TYPE != GameType.INTERCEPTOR) {
 			currentTarget = routeManager.currentRouteList [1].getPosition ();
 			currentTargetIndex = 1;
@@ -73,7 +73,7 @@ public class RivalControl : BaseAIControl,IAIControl,ICarControl
 		if (GameData.CURRENT_GAME_TYPE != GameType.INTERCEPTOR) {
 			checkForNewTarget ();
 		} else {
-			checkForNewTarget2();
+			checkForNewRoamTarget();
 			
 			// During play, a rival more than 800 from the camera escapes and the game moves to
 			// game-over preparation.
@@ -98,26 +98,26 @@ public class RivalControl : BaseAIControl,IAIControl,ICarControl
 		//Left_Front
 		if (Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FL),
 		                    trans.TransformDirection((Vector3.forward + Vector3.left * .75f)), out hit,
-		                    hitRotationDistance,layerMask1)){
+		                    hitRotationDistance,obstacleMask)){
 			leftDistance  = hit.distance;
 			angle += Mathf.Min(hitRotationDistance,hitRotationDistance / hit.distance) * 0.02f;
 		}
 		
 		//Left
-		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FL),trans.TransformDirection(Vector3.forward),out hit,hitRotationDistance,layerMask1)){
+		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FL),trans.TransformDirection(Vector3.forward),out hit,hitRotationDistance,obstacleMask)){
 			rotHitDist = Mathf.Min(hitRotationDistance,hitRotationDistance / hit.distance) * 0.03f;
 			angle += rotHitDist;
 			hitCount++;
 		}
 		
 		//Front - WheelFM
-		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FM),trans.TransformDirection(Vector3.forward),out hit,hitDistance,layerMask1)){
+		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FM),trans.TransformDirection(Vector3.forward),out hit,hitDistance,obstacleMask)){
 			isBrake = true;
 			hitDistanceBrakeCoef = Mathf.Min(hitDistance,hitDistance / hit.distance) * 0.25f;
 		}
 		
 		//Right
-		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FR),trans.TransformDirection(Vector3.forward),out hit,hitRotationDistance,layerMask1)){
+		if(Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FR),trans.TransformDirection(Vector3.forward),out hit,hitRotationDistance,obstacleMask)){
 			rotHitDist = Mathf.Min(hitRotationDistance,hitRotationDistance / hit.distance) * 0.03f;
 			angle -= rotHitDist;
 			hitCount++;
@@ -126,7 +126,7 @@ public class RivalControl : BaseAIControl,IAIControl,ICarControl
 		//Right_Front
 		if (Physics.Raycast(trans.position + transform.TransformDirection(rayStartPoint_FR),
 		                    trans.TransformDirection((Vector3.forward + Vector3.right * .75f)), out hit,
-		                    hitRotationDistance,layerMask1)){
+		                    hitRotationDistance,obstacleMask)){
 			rightDistance = hit.distance;
 			angle -= Mathf.Min(hitRotationDistance,hitRotationDistance / hit.distance) * 0.02f;
 		}
@@ -159,7 +159,7 @@ public class RivalControl : BaseAIControl,IAIControl,ICarControl
 		}
 	}
 
-	public void checkForNewTarget2(){
+	public void checkForNewRoamTarget(){
 		if (Vector3.Distance (trans.position, currentTarget) <= 20f) {
 		
 			if(!goRevertForRoute){
@@ -173,19 +173,19 @@ public class RivalControl : BaseAIControl,IAIControl,ICarControl
 			if(currentRoadMarker.connectedMarkers != null && currentRoadMarker.connectedMarkers.Length > 0 && changeRoad){
 				RoadMarker marker = null;
 					
-				int rControl = Random.Range(0,currentRoadMarker.connectedMarkers.Length);
-					marker = currentRoadMarker.connectedMarkers[rControl].GetComponent< RoadMarker>();
+				int randomIndex = Random.Range(0,currentRoadMarker.connectedMarkers.Length);
+					marker = currentRoadMarker.connectedMarkers[randomIndex].GetComponent< RoadMarker>();
 		
-				RoadMarkerGroup t1 = marker.getTransform().parent.GetComponent<RoadMarkerGroup>();
+				RoadMarkerGroup newGroup = marker.getTransform().parent.GetComponent<RoadMarkerGroup>();
 
 				// Entering at the last marker of the new group means driving backward; any other
 				// index means forward. The index stepped above is overwritten.
-				if(marker.index >= t1.markerCount-1){
+				if(marker.index >= newGroup.markerCount-1){
 					goRevertForRoute = true;
 				}else{
 					goRevertForRoute = false;
 				}
-				setCurrentRoadMarkerValues(t1,marker.index,goRevertForRoute);
+				setCurrentRoadMarkerValues(newGroup,marker.index,goRevertForRoute);
 				changeRoad = false;
 				
 			} else {
