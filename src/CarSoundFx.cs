@@ -140,7 +140,7 @@ public class CarSoundFx : MonoBehaviour
 
         for (int i = 0; i < audioSources.Length; i++)
         {
-            AudioSource uiSource = audioSources[i];
+            AudioSource layerSource = audioSources[i];
             // Camera position 1 muffles every layer through its 2500 Hz low-pass filter.
             if (GameData.CURRENT_CAMERA_POSITON == 1)
             {
@@ -153,7 +153,7 @@ public class CarSoundFx : MonoBehaviour
 
             if (rpm >= rpms[i].x && rpm < rpms[i].y)
             {
-                uiSource.volume = volume;
+                layerSource.volume = volume;
 
                 // Fade-in example: rpms (1000,3000), fadeValues (1500,2500), rpm 1250 gives
                 // 250/500 = 0.5, curved to about 0.81. Setting fadeValues.x to rpms.x turns the
@@ -163,26 +163,26 @@ public class CarSoundFx : MonoBehaviour
                     float maxVal = fadeValues[i].x - rpms[i].x;
                     float curVal = rpm - rpms[i].x;
 
-                    uiSource.volume = getCurved(curVal / maxVal) * volume;
+                    layerSource.volume = getCurved(curVal / maxVal) * volume;
                 }
                 else if (rpm > fadeValues[i].y)
                 {
                     float maxVal = rpms[i].y - fadeValues[i].y;
                     float curVal = rpms[i].y - rpm;
 
-                    uiSource.volume = getCurved(curVal / maxVal) * volume;
+                    layerSource.volume = getCurved(curVal / maxVal) * volume;
                 }
 
                 // Pitch reaches pitchCoef at the top of the last range; rpm 3500 against 7000
                 // gives 0.625 × pitchCoef.
-                uiSource.pitch = (rpm / rpms[rpms.Length - 1].y) * pitchCoef;
+                layerSource.pitch = (rpm / rpms[rpms.Length - 1].y) * pitchCoef;
                 // Applied a second time, so the level is curve × volume²; volume 0.8 at full curve
                 // gives 0.64.
-                uiSource.volume *= volume;
+                layerSource.volume *= volume;
             }
             else
             {
-                uiSource.volume = 0;
+                layerSource.volume = 0;
 
             }
         }

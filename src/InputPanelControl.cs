@@ -59,8 +59,8 @@ public class InputPanelControl : MonoBehaviour {
 						// nitro, like a double tap. Both times must be set, so the first tap of a
 						// race never triggers it.
 						if (acceDownTime != 0.0f && acceUpTime != 0.0f) {
-								float dist = Time.time - acceUpTime;
-								if (dist < 0.2f) {
+								float sinceRelease = Time.time - acceUpTime;
+								if (sinceRelease < 0.2f) {
 										nitroPressed = true;
 								}
 						}

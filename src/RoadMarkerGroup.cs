@@ -19,17 +19,17 @@ public class RoadMarkerGroup : MonoBehaviour
 	void OnDrawGizmos ()
 	{
 		// GetComponentsInChildren includes this group's own transform.
-		Transform[] currnetParent = this.GetComponentsInChildren<Transform> ();
-		for (int i = 0; i < currnetParent.Length; i ++) {
-			Vector3 t = currnetParent [i].position;
-			RoadMarker item = currnetParent [i].GetComponent<RoadMarker> ();
-			if (item != null && item.connectedMarkers != null && item.connectedMarkers.Length > 0) {
+		Transform[] children = this.GetComponentsInChildren<Transform> ();
+		for (int i = 0; i < children.Length; i ++) {
+			Vector3 position = children [i].position;
+			RoadMarker marker = children [i].GetComponent<RoadMarker> ();
+			if (marker != null && marker.connectedMarkers != null && marker.connectedMarkers.Length > 0) {
 				Gizmos.color = Color.red;
-				if (item.forVehicleGeneration) {
-					Gizmos.DrawSphere (t, 1f);
+				if (marker.forVehicleGeneration) {
+					Gizmos.DrawSphere (position, 1f);
 				}
 			}
-			if (!currnetParent [i].Equals (transform) && i > 0) {	
+			if (!children [i].Equals (transform) && i > 0) {	
 				Gizmos.color = Color.cyan;
 			} 
 		}

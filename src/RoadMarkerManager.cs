@@ -9,28 +9,28 @@ public class RoadMarkerManager : MonoBehaviour
 	/// 50, and the group keeps 50.
 	/// </summary>
 	public void calculateIndexesAndDistances(){
-		RoadMarkerGroup[] currnetParent = this.gameObject.GetComponentsInChildren<RoadMarkerGroup> ();
+		RoadMarkerGroup[] groups = this.gameObject.GetComponentsInChildren<RoadMarkerGroup> ();
 
-		foreach (RoadMarkerGroup item2 in currnetParent) {
-			item2.roadMarkers = item2.GetComponentsInChildren<RoadMarker> ();	
-			item2.markerCount = item2.roadMarkers.Length;
+		foreach (RoadMarkerGroup group in groups) {
+			group.roadMarkers = group.GetComponentsInChildren<RoadMarker> ();	
+			group.markerCount = group.roadMarkers.Length;
 
 			int k = 0;
 			Vector3 initialPos = Vector3.zero;
-			foreach (RoadMarker item3 in item2.roadMarkers) {
-				item3.index = k;
+			foreach (RoadMarker marker in group.roadMarkers) {
+				marker.index = k;
 
 				if (k == 0) {
-					initialPos = item3.getPosition ();
-					item3.distance = 0f;
+					initialPos = marker.getPosition ();
+					marker.distance = 0f;
 				} else {
-					float distance = Vector3.Distance (initialPos, item3.getPosition ());
-					item3.distance = distance;
-					item2.distance =  distance;
+					float distance = Vector3.Distance (initialPos, marker.getPosition ());
+					marker.distance = distance;
+					group.distance =  distance;
 				}
 				// connectedMarkers must not be null here.
-				if (item3.connectedMarkers.Length > 0) {
-					item3.isNode = true;
+				if (marker.connectedMarkers.Length > 0) {
+					marker.isNode = true;
 				}
 				k++;
 			}
