@@ -42,12 +42,12 @@ public class GameoverPreparePanelOperations : MonoBehaviour {
 				freeRidePanel.SetActive (false);
 		
 		//если Multiplayer, то отправить инфу другим игрокам, что выиграешь
-		if (MultiPlayerHelper.MP_OTHER_CURRENT_STATE == 1) {
-						MultiPlayerHelper.sendRealTimeMessageSTATE (0); //мне  надо отправить другим игрокам что я выиграл
+		if (MultiPlayerHelper.MP_OTHER_CURRENT_STATE == MultiPlayerHelper.MP_STATE_READY) {
+						MultiPlayerHelper.sendRealTimeMessageSTATE (MultiPlayerHelper.MP_STATE_NOT_READY); //мне  надо отправить другим игрокам что я выиграл
 				}
 
 				// Cleared after the check so a later enable does not send the message again.
-				MultiPlayerHelper.MP_OTHER_CURRENT_STATE = 0;
+				MultiPlayerHelper.MP_OTHER_CURRENT_STATE = MultiPlayerHelper.MP_STATE_NOT_READY;
 		
 				if (GameData.CURRENT_GAME_TYPE == GameType.FREE_RIDE) {
 						freeRidePanel.SetActive (true);

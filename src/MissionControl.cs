@@ -356,7 +356,7 @@ public class MissionControl : MonoBehaviour
                         if (!GameTaskList[index].isFinished)
                         {
                             GameTaskList[index].val = val;
-                            if (GameTaskList[index].val >= DRIFTDISTANCE_INGAME_TARGET + COLLECT_CASH_INGANE_TARGET * DRIFTDISTANCE_INGAME_LEVEL)
+                            if (GameTaskList[index].val >= DRIFTDISTANCE_INGAME_TARGET + 100 * DRIFTDISTANCE_INGAME_LEVEL)
                             {
                                 GameTaskList[index].isFinished = true;
                                 isNewGameTaskComplete = true;
@@ -602,7 +602,7 @@ public class MissionControl : MonoBehaviour
                 break;
             case GameTaskTypes.DISTANCE_WITHOUTHIT_INGAME:
                 {
-                    val = DISTANCE_WITHOUTHIT_INGAME_TARGET + COLLECT_CASH_INGANE_TARGET * DISTANCE_WITHOUTHIT_INGAME_LEVEL;
+                    val = DISTANCE_WITHOUTHIT_INGAME_TARGET + 100 * DISTANCE_WITHOUTHIT_INGAME_LEVEL;
                 }
                 break;
             case GameTaskTypes.HIT_TO_RIVAL:
@@ -627,7 +627,7 @@ public class MissionControl : MonoBehaviour
                 break;
             case GameTaskTypes.DRIFTDISTANCE_INGAME:
                 {
-                    val = DRIFTDISTANCE_INGAME_TARGET + COLLECT_CASH_INGANE_TARGET * DRIFTDISTANCE_INGAME_LEVEL;
+                    val = DRIFTDISTANCE_INGAME_TARGET + 100 * DRIFTDISTANCE_INGAME_LEVEL;
                 }
                 break;
             case GameTaskTypes.ESCAPE_COP:
