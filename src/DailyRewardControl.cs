@@ -1,6 +1,5 @@
 using UnityEngine;
 using SimpleJSON;
-using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 

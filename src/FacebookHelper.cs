@@ -37,10 +37,9 @@ public class FacebookHelper : MonoBehaviour {
             return;
         }
         string shareLink = "https://play.google.com/store/apps/details?id=com.lanlevo.racerunderground";
-        string storeLink = shareLink;
         FB.Feed(
             toId: "",
-            link: storeLink,
+            link: shareLink,
             linkName: "Racer Underground",
             linkCaption: "my new high score",
             linkDescription: "score :" + score,

@@ -201,14 +201,12 @@ public class GamOverPanelControl : MonoBehaviour {
 				AdvertiserItem advertiser = AdHelper.getWeightedRandomAd(currItem.getAdvertiserItems());
 				if(advertiser.getName().Equals("ADMob"))
 				{  
-					int resultInt = 0;
 					Debug.Log("interstatial gameover admob showed");
-					resultInt = GameData.CallAndroidMethodCurrentActivity("showAd",string.Empty);
+					GameData.CallAndroidMethodCurrentActivity("showAd",string.Empty);
 				}else if(advertiser.getName().Equals("Facebook"))
 				{
-					int resultInt = 0;
 					Debug.Log("interstatial gameover facebook showed");
-					resultInt = GameData.CallAndroidMethodCurrentActivity("loadInterstitialAd","0");
+					GameData.CallAndroidMethodCurrentActivity("loadInterstitialAd","0");
 				}
 			}
 		}else

@@ -200,7 +200,7 @@ public class MenuCameraControl : MonoBehaviour
 			velocityY = 0;
 			Vector3 localTarget = carSpawnPoint + Vector3.up * 1.2f + Vector3.left * 3f;
 			transform.position = Vector3.Lerp (transform.position, localTarget, 5f * Time.deltaTime);
-			float currentAspectRatio = ((float)Screen.width) / ((float)Screen.height);
+			float currentAspectRatio = (float)Screen.width / Screen.height;
 			// Converts pixel deltas to a resolution-independent amount: on 1920x1080 the aspect is
 			// 1.778, so a 100 px drag becomes about 0.093.
 			scnCoefW = currentAspectRatio / Screen.width;
