@@ -289,7 +289,7 @@ namespace UnityEngine
 
 		static void LogException(Exception e) { Log(e.ToString()); }
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator e)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy || owner.gameObject.isAsset)
 			{
@@ -297,7 +297,7 @@ namespace UnityEngine
 				return null;
 			}
 			Routine r = new Routine { owner = owner };
-			r.stack.Push(e);
+			r.stack.Push(routine);
 			routines.Add(r);
 			Advance(r);
 			return r.handle;

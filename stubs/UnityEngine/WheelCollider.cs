@@ -30,12 +30,12 @@ namespace UnityEngine
 			hit = new WheelHit();
 			if (!usable) return false;
 			Rigidbody rb = attachedRigidbody;
-			RaycastHit ray;
-			if (!Physics.Cast(transform.TransformPoint(center), Vector3.down, out ray, suspensionDistance + radius, Physics.DefaultRaycastLayers, false, rb != null ? rb.transform : transform.root))
+			RaycastHit rayHit;
+			if (!Physics.Cast(transform.TransformPoint(center), Vector3.down, out rayHit, suspensionDistance + radius, Physics.DefaultRaycastLayers, false, rb != null ? rb.transform : transform.root))
 				return false;
-			hit.point = ray.point;
-			hit.normal = ray.normal;
-			hit.collider = ray.collider;
+			hit.point = rayHit.point;
+			hit.normal = rayHit.normal;
+			hit.collider = rayHit.collider;
 			return true;
 		}
 	}
