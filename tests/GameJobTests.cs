@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The game scene's jobs (13-18, 20, 21), played through the player's commands.
+/// The game scene, played through the player's commands.
 /// </summary>
 public class GameJobTests : GameTest
 {
@@ -15,7 +15,7 @@ public class GameJobTests : GameTest
 		LoadEvent(type, spawn);
 	}
 
-	// Job 13: the menu's upgrade reaches the car; route, finish, rivals and police by mode; the
+	// The menu's upgrade reaches the car; route, finish, rivals and police by mode; the
 	// ready panel; the countdown to PLAY.
 	[Fact]
 	public void PreparingAnEvent_PlacesTheCarsByModeAndCountsDownToPlay()
@@ -62,7 +62,7 @@ public class GameJobTests : GameTest
 		Assert.Single(GameObject.FindGameObjectsWithTag("police"));
 	}
 
-	// Job 14: the on-screen buttons with the double-tap nitro, tilt steering and the HUD.
+	// The on-screen buttons with the double-tap nitro, tilt steering and the HUD.
 	[Fact]
 	public void Driving_TouchButtonsDoubleTapNitroTiltAndHud()
 	{
@@ -95,7 +95,7 @@ public class GameJobTests : GameTest
 		Assert.Equal(GameIstatistics.getEarnedCash().ToString(), TextOf("Cash"));
 	}
 
-	// Job 14: the keyboard, camera views, the help panel once, pause in single and the abort
+	// The keyboard, camera views, the help panel once, pause in single and the abort
 	// panel in multiplayer, whose yes leaves for the main menu as the game-over's button does.
 	[Fact]
 	public void Driving_KeyboardViewsHelpOncePauseAndAbort()
@@ -156,7 +156,7 @@ public class GameJobTests : GameTest
 		Assert.Equal(GameState.SELECTCAR, GameData.CURRENT_GAME_STATE);
 	}
 
-	// Job 15: rivals drive the route, the police chase the player and drop out 400 m behind (an
+	// Rivals drive the route, the police chase the player and drop out 400 m behind (an
 	// escape) and another comes, the interceptor's target roams and escapes 800 m away; rays
 	// steer round cars.
 	[Fact]
@@ -214,7 +214,7 @@ public class GameJobTests : GameTest
 		Assert.True(angle < 0f);
 	}
 
-	// Job 16: a near miss and a crash: counts, damage by rule, crash sound and the notices; the
+	// A near miss and a crash: counts, damage by rule, crash sound and the notices; the
 	// camera's effects stay off once stopped.
 	[Fact]
 	public void Crashes_NearMissHitDamageSoundAndNotices()
@@ -254,7 +254,7 @@ public class GameJobTests : GameTest
 		Assert.Equal(60f, cam.fieldOfView);
 	}
 
-	// Job 16: the destructable barrier comes loose and goes, the tunnel is known, the interior
+	// The destructable barrier comes loose and goes, the tunnel is known, the interior
 	// cracks by health and a hit rival's health bar shows.
 	[Fact]
 	public void Crashes_DestructableTunnelCracksAndHealthBar()
@@ -283,7 +283,7 @@ public class GameJobTests : GameTest
 		Assert.Equal("HEALTH %60", rival.GetComponentInChildren<EasyFontTextMesh>().Text);
 	}
 
-	// Job 17: a won time trial: the result, the point advances and its difficulty rises, the
+	// A won time trial: the result, the point advances and its difficulty rises, the
 	// objectives are checked and the third one done brings the level up.
 	[Fact]
 	public void Results_WonTimeTrialAdvancesThePointAndLevelsUp()
@@ -309,7 +309,7 @@ public class GameJobTests : GameTest
 		Assert.Contains("[GameOverPanel] LEVEL UP | 1", Run("show"));
 	}
 
-	// Job 18: game over after a timeout (restart) and after a win (continue): earnings counted
+	// Game over after a timeout (restart) and after a win (continue): earnings counted
 	// up into the credit, best score and leaderboard, the interstitial, the Kiip fallback, the
 	// statistics, sharing.
 	[Fact]
@@ -361,7 +361,7 @@ public class GameJobTests : GameTest
 		Assert.Equal(GameState.SELECTLOCATION, GameData.CURRENT_GAME_STATE);
 	}
 
-	// Job 20: menu music, in-game music and the action track near the police, the engine by rpm,
+	// Menu music, in-game music and the action track near the police, the engine by rpm,
 	// the siren and the result sound, all following the sound settings.
 	[Fact]
 	public void Sound_MusicActionEngineSirenFollowTheSettings()
@@ -408,7 +408,7 @@ public class GameJobTests : GameTest
 		Assert.StartsWith("Musics/", bg.clip.name);
 	}
 
-	// Job 21: the traffic lights flip after 1 s and then every 5 s; the light source and the map
+	// The traffic lights flip after 1 s and then every 5 s; the light source and the map
 	// camera follow the car; the mirror camera runs in PLAY only.
 	[Fact]
 	public void World_TrafficLightsLightMapAndMirror()
@@ -427,9 +427,9 @@ public class GameJobTests : GameTest
 		Transform map = GameObject.Find("MapCamera").transform;
 		Run("click StartRace", "frames 160", "key W+D 60");
 		Assert.True(mirror.enabled);
-		Vector3 car = Car("Player").transform.position;
-		Assert.Equal(car + new Vector3(0f, 10f, -5f), GameObject.Find("LightSource").transform.position);
-		Assert.Equal(new Vector3(car.x, 150f, car.z), map.position);
+		Vector3 carPosition = Car("Player").transform.position;
+		Assert.Equal(carPosition + new Vector3(0f, 10f, -5f), GameObject.Find("LightSource").transform.position);
+		Assert.Equal(new Vector3(carPosition.x, 150f, carPosition.z), map.position);
 		Assert.Equal(90f, map.eulerAngles.x, 1);
 		Assert.Equal(Car("Player").transform.eulerAngles.y, map.eulerAngles.y, 1);
 		Run("click Pause", "frames 1");

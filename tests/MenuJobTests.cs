@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 1–12 of the main menu scene, one test a job, played through the player's menu scene.
+/// The main menu scene, one test a feature, played through the player's menu scene.
 /// </summary>
 public class MenuJobTests : GameTest
 {
@@ -16,7 +16,7 @@ public class MenuJobTests : GameTest
 		Run("click Play", "click SelectCar", "frames 80");
 	}
 
-	// Job 1: saved data, the built-in ad config and the server request, the rating check after 1 s,
+	// Saved data, the built-in ad config and the server request, the rating check after 1 s,
 	// generated objectives in the loaded strings, the Facebook SDK, sign-in, the daily reward once a day.
 	[Fact]
 	public void MenuStartLoadsDataAdsObjectivesAndStringsAndGivesTheDailyRewardOnce()
@@ -62,7 +62,7 @@ public class MenuJobTests : GameTest
 		Assert.DoesNotContain("[DailyRewardPanel]", Run("show"));
 	}
 
-	// Job 2: the screens forward, Escape one screen back, the quit dialog and quit; banners on the way.
+	// The screens forward, Escape one screen back, the quit dialog and quit; banners on the way.
 	[Fact]
 	public void EscapeWalksBackOneScreenAtATimeThenQuitDialogQuits()
 	{
@@ -97,7 +97,7 @@ public class MenuJobTests : GameTest
 		Assert.True(Engine.quitRequested);
 	}
 
-	// Jobs 1 and 2: a stored ad config wins over the built-in one, and its banner setting rules the banner calls.
+	// A stored ad config wins over the built-in one, and its banner setting rules the banner calls.
 	[Fact]
 	public void StoredAdConfigIsUsedAndItsBannerOffStopsBannerCalls()
 	{
@@ -116,7 +116,7 @@ public class MenuJobTests : GameTest
 		Assert.False(Logged("showBannerAd(1)"));
 	}
 
-	// Job 3: titles, icons and difficulties of the points; a newly advanced point is highlighted on the first visit only.
+	// Titles, icons and difficulties of the points; a newly advanced point is highlighted on the first visit only.
 	[Fact]
 	public void LocationListShowsEachPointAndHighlightsANewlyAdvancedPointOnce()
 	{
@@ -148,7 +148,7 @@ public class MenuJobTests : GameTest
 		Assert.Null(GameObject.Find("PointNew4"));
 	}
 
-	// Job 4: choosing a point sets type and difficulty and shows its rewards, target times, distance and texts.
+	// Choosing a point sets type and difficulty and shows its rewards, target times, distance and texts.
 	[Fact]
 	public void EventInfoShowsRewardsTargetTimesAndDistancePerTypeAndDifficulty()
 	{
@@ -194,7 +194,7 @@ public class MenuJobTests : GameTest
 		Assert.Null(GameObject.Find("EarningPanel"));
 	}
 
-	// Job 5: starting an event tracks it, sets PREPARETOPLAY, and goes through the loading scene to the game.
+	// Starting an event tracks it, sets PREPARETOPLAY, and goes through the loading scene to the game.
 	[Fact]
 	public void StartingAnEventTracksItAndLoadsTheLoadingSceneThenTheGame()
 	{
@@ -210,7 +210,7 @@ public class MenuJobTests : GameTest
 		Assert.Equal(GameScenes.GAME, GameData.GetCurrentScene());
 	}
 
-	// Job 6: audio, units, steering, sensitivity, language with its restart prompt, and a graphics save in the menu.
+	// Audio, units, steering, sensitivity, language with its restart prompt, and a graphics save in the menu.
 	[Fact]
 	public void SettingsChangeAndSaveEverythingInTheMenu()
 	{
@@ -258,7 +258,7 @@ public class MenuJobTests : GameTest
 		Assert.True(Engine.quitRequested);
 	}
 
-	// Job 7: the like goes to the activity; coming back gives 1000 credit and a message, once.
+	// The like goes to the activity; coming back gives 1000 credit and a message, once.
 	[Fact]
 	public void FacebookLikeGivesThousandCreditOnceOnReturn()
 	{
@@ -280,7 +280,7 @@ public class MenuJobTests : GameTest
 		Assert.Equal(credit + 1000, GameData.credit);
 	}
 
-	// Job 8: leaderboards, achievements and the multiplayer entry sign in first when needed.
+	// Leaderboards, achievements and the multiplayer entry sign in first when needed.
 	[Fact]
 	public void SocialButtonsSignInFirstWhenNeeded()
 	{
@@ -305,7 +305,7 @@ public class MenuJobTests : GameTest
 		Assert.True(Shown("SelectCarPanel"));
 	}
 
-	// Job 9: the dialog the activity asks for: remind me later keeps asking, no thanks and rate stop it.
+	// The dialog the activity asks for: remind me later keeps asking, no thanks and rate stop it.
 	[Fact]
 	public void RatingDialogRateRemindLaterAndNoThanks()
 	{
@@ -329,7 +329,7 @@ public class MenuJobTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("rated", 0));
 	}
 
-	// Job 10: N/A prices when the store answers nothing, unpaid buys grant nothing, paid ones grant, bundle buttons follow.
+	// N/A prices when the store answers nothing, unpaid buys grant nothing, paid ones grant, bundle buttons follow.
 	[Fact]
 	public void StoreShowsNAAndGrantsOnlyPaidPurchases()
 	{
@@ -363,7 +363,7 @@ public class MenuJobTests : GameTest
 		Assert.False(Shown("StorePanel"));
 	}
 
-	// Job 11: the dialog and the main menu's panel show the three stored objectives with their done marks.
+	// The dialog and the main menu's panel show the three stored objectives with their done marks.
 	[Fact]
 	public void ObjectivesDialogAndPanelShowThreeObjectivesWithDoneMarks()
 	{
@@ -394,7 +394,7 @@ public class MenuJobTests : GameTest
 		Assert.False(Shown("ObjectivesDialog"));
 	}
 
-	// Job 12: the multiplayer mode opens its panel instead of the list, cancelling leaves the room, a
+	// The multiplayer mode opens its panel instead of the list, cancelling leaves the room, a
 	// match with the event's rewards waits.
 	[Fact]
 	public void MultiplayerModeOpensItsPanelCancelsAndAMatchWaitsForAnOpponent()

@@ -5,12 +5,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The rules the main menu's jobs rest on: settings, the store answer, the daily reward, strings,
+/// The rules the main menu rests on: settings, the store answer, the daily reward, strings,
 /// GameData's formats and saving, the ad config and the weighted ad pick.
 /// </summary>
 public class MenuRuleTests : GameTest
 {
-	// Settings (job 6): units and steering flip, graphics cycles both ways and is only applied by save, languages by index.
+	// Settings: units and steering flip, graphics cycles both ways and is only applied by save, languages by index.
 	[Fact]
 	public void SettingsCycleUnitsSteeringGraphicsAndLanguage()
 	{
@@ -43,7 +43,7 @@ public class MenuRuleTests : GameTest
 		Assert.True(Shown("RestartPanel"));
 	}
 
-	// Settings save in the menu (job 6): HIGH asks first; the saved quality is tracked as "GFX QUALITY (HIGH)";
+	// Settings save in the menu: HIGH asks first; the saved quality is tracked as "GFX QUALITY (HIGH)";
 	// the state returns to MAINMENU so Back then asks to quit.
 	[Fact]
 	public void MenuSaveConfirmsHighTracksItAndReturnsToMainMenuState()
@@ -69,7 +69,7 @@ public class MenuRuleTests : GameTest
 		Assert.True(Shown("QuitDialog"));
 	}
 
-	// Settings in the game's pause panel (job 6): no graphics panel, no confirm, graphics not applied,
+	// Settings in the game's pause panel: no graphics panel, no confirm, graphics not applied,
 	// audio and units saved, the pause state kept.
 	[Fact]
 	public void InGameSaveKeepsAudioAndUnitsOnly()
@@ -91,7 +91,7 @@ public class MenuRuleTests : GameTest
 		Assert.Equal(GameState.PAUSE, GameData.CURRENT_GAME_STATE);
 	}
 
-	// The store answer (job 10): price slots, bundle texts by flags, each product's grant when paid.
+	// The store answer: price slots, bundle texts by flags, each product's grant when paid.
 	[Fact]
 	public void StorePricesBundleStatesAndPaidProducts()
 	{
@@ -124,7 +124,7 @@ public class MenuRuleTests : GameTest
 		Assert.Equal("PURCHASED", TextOf("Credit5Price"));
 	}
 
-	// The daily reward (job 1): no claim date gives 500, the same day nothing, another month 2500 as monthly.
+	// The daily reward: no claim date gives 500, the same day nothing, another month 2500 as monthly.
 	[Fact]
 	public void DailyRewardByLastClaimDate()
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules under jobs 19 and 26: MissionControl's objectives, the earnings the objectives and
+/// The rules under MissionControl's objectives, the earnings the objectives and
 /// the score read, and the retention missions.
 /// </summary>
 public class MissionRuleTests : GameTest
@@ -47,20 +47,20 @@ public class MissionRuleTests : GameTest
 		Assert.Equal(GameTaskTypes.DISTANCE_INGAME, Slot(1).type);
 		Assert.Equal(300, Slot(1).val);
 		Assert.Equal(GameTaskTypes.COLLECT_CASH, Slot(2).type);
-		Assert.Equal(3, PlayerPrefs.GetInt("GameTaskLastType"));
+		Assert.Equal((int)GameTaskTypes.COLLECT_CASH, PlayerPrefs.GetInt("GameTaskLastType"));
 		Assert.Equal((int)GameTaskTypes.COLLECT_CASH, PlayerPrefs.GetInt("GameTask2_type"));
 
 		Slots(0, GameTaskTypes.ESCAPE_COP, GameTaskTypes.RACE_1ST_FINISH, GameTaskTypes.JUMP);
 		Slot(2).val = 7;
 		Slot(2).isFinished = true;
-		PlayerPrefs.SetInt("GameTaskLastType", 11);
+		PlayerPrefs.SetInt("GameTaskLastType", (int)GameTaskTypes.COLLECT_CASH_INGANE);
 		MissionControl.generateGameTask(2);
 		Assert.Equal(GameTaskTypes.DRIFTDISTANCE, Slot(2).type);
 		Assert.Equal(0, Slot(2).val);
 		Assert.False(Slot(2).isFinished);
 		MissionControl.generateGameTask(2);
 		Assert.Equal(GameTaskTypes.DISTANCE_INGAME, Slot(2).type);
-		Assert.Equal(2, PlayerPrefs.GetInt("GameTaskLastType"));
+		Assert.Equal((int)GameTaskTypes.DISTANCE_INGAME, PlayerPrefs.GetInt("GameTaskLastType"));
 	}
 
 	// Completion at the shown target for every type: one short of it is not done, reaching it

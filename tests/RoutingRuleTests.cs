@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules under jobs 22 and 23: the road-graph tools (RoadMarkerManager, NodeManager, Node,
+/// The rules under the road-graph tools (RoadMarkerManager, NodeManager, Node,
 /// Edge), DijkstrasAlgorithm and RouteManager.
 /// </summary>
 public class RoutingRuleTests : GameTest
@@ -148,9 +148,9 @@ public class RoutingRuleTests : GameTest
 	[Fact]
 	public void NodeToolsNumberLinkAndRebuildTheGraph()
 	{
-		RoadMarkerManager markers = new GameObject("Markers").AddComponent<RoadMarkerManager>();
+		RoadMarkerManager markerManager = new GameObject("Markers").AddComponent<RoadMarkerManager>();
 		GameObject road = new GameObject("Road");
-		road.transform.parent = markers.transform;
+		road.transform.parent = markerManager.transform;
 		RoadMarkerGroup group = road.AddComponent<RoadMarkerGroup>();
 		Vector3[] points = { Vector3.zero, new Vector3(30f, 0f, 0f), new Vector3(30f, 0f, 40f) };
 		foreach (Vector3 p in points) {
@@ -159,7 +159,7 @@ public class RoutingRuleTests : GameTest
 			m.transform.position = p;
 			m.AddComponent<RoadMarker>().connectedMarkers = new Transform[p == Vector3.zero ? 1 : 0];
 		}
-		markers.calculateIndexesAndDistances();
+		markerManager.calculateIndexesAndDistances();
 		Assert.Equal(3, group.markerCount);
 		Assert.Equal(2, group.roadMarkers[2].index);
 		Assert.Equal(30f, group.roadMarkers[1].distance);

@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 19, 22-24, 26 and 27: objectives from the game's figures, the road-graph tools, routing,
+/// Objectives from the game's figures, the road-graph tools, routing,
 /// car upgrades, retention missions and the Facebook score feed, as the player's scenes join them.
-/// Job 25 (ads) is tested with the menu and the game over: MenuJobTests, MenuRuleTests and
+/// The ads are tested with the menu and the game over: MenuJobTests, MenuRuleTests and
 /// ResultRuleTests.
 /// </summary>
 public class ToolJobTests : GameTest
@@ -44,7 +44,7 @@ public class ToolJobTests : GameTest
 		MissionControl.GameTaskList[slot].isFinished = false;
 	}
 
-	// Job 19: the game's figures reach the objectives at the result; the notice is queued; all
+	// The game's figures reach the objectives at the result; the notice is queued; all
 	// three done raise the level and bring three new objectives.
 	[Fact]
 	public void GameFiguresCompleteObjectivesAndLevelUp()
@@ -76,7 +76,7 @@ public class ToolJobTests : GameTest
 		Assert.Contains("level 2", Run("show"));
 	}
 
-	// Job 22: the tools join the scene's graph at load, and the public calls add, renumber and
+	// The tools join the scene's graph at load, and the public calls add, renumber and
 	// rebuild it.
 	[Fact]
 	public void RoadGraphToolsBuildAndEditTheSceneGraph()
@@ -111,7 +111,7 @@ public class ToolJobTests : GameTest
 		Assert.Equal(Color.magenta, Gizmos.color);
 	}
 
-	// Job 23 (and CarCrashController's trigger in RACE): the shortest route with its checkpoints
+	// Routing (and CarCrashController's trigger in RACE): the shortest route with its checkpoints
 	// and finish, kept on a node of the path and rebuilt from a node off it.
 	[Fact]
 	public void RaceRouteIsShortestAndReroutesOffThePath()
@@ -145,7 +145,7 @@ public class ToolJobTests : GameTest
 		Assert.Equal(finish, GameObject.FindGameObjectWithTag("finishPoint").transform.position);
 	}
 
-	// Job 24: upgrades bought on the car screen for their shown price, in CarFeaturesControl's
+	// Upgrades bought on the car screen for their shown price, in CarFeaturesControl's
 	// item order, capped, saved per car, and the coefficients the player's car gets.
 	[Fact]
 	public void UpgradesAreSavedPerCarAndReachThePlayerCar()
@@ -182,7 +182,7 @@ public class ToolJobTests : GameTest
 		Assert.Equal(0f, car.nitroUpgrade);
 	}
 
-	// Job 26: a retention mission read from JSON counts a won time trial and finishes at zero.
+	// A retention mission read from JSON counts a won time trial and finishes at zero.
 	[Fact]
 	public void WonTimeTrialCountsAgainstTheRetentionMission()
 	{
@@ -199,7 +199,7 @@ public class ToolJobTests : GameTest
 		Assert.True(Logged("Race Retantion Mission Finished"));
 	}
 
-	// Job 27: sharing from the game-over panel signs in to Facebook first, then posts the score;
+	// Sharing from the game-over panel signs in to Facebook first, then posts the score;
 	// signed in, it posts at once.
 	[Fact]
 	public void ShareSignsInFirstThenPostsTheScore()
