@@ -92,13 +92,13 @@ public static class MainMenuScene
 		loc.interceptorIcon = new Sprite("interceptorIcon");
 		loc.freeRideIcon = new Sprite("freeRideIcon");
 		loc.scrollRect = monitorPanel.AddComponent<ScrollRect>();
-		int points = LocationData.spawnPoints.Length;
-		loc.titleTexts = new Text[points];
-		loc.diffTexts = new Text[points];
-		loc.icons = new Image[points];
-		loc.spawnPoints = new GameObject[points];
-		loc.newImage = new GameObject[points];
-		for (int i = 0; i < points; i++) {
+		int pointCount = LocationData.spawnPoints.Length;
+		loc.titleTexts = new Text[pointCount];
+		loc.diffTexts = new Text[pointCount];
+		loc.icons = new Image[pointCount];
+		loc.spawnPoints = new GameObject[pointCount];
+		loc.newImage = new GameObject[pointCount];
+		for (int i = 0; i < pointCount; i++) {
 			int index = i;
 			Button point = Build.Button("Point" + i, monitorPanel.transform, () => {
 				menu.selectLocation(index);

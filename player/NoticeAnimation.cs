@@ -8,17 +8,17 @@ using UnityEngine;
 public class NoticeAnimation : MonoBehaviour
 {
 	public float showTime = 2f;
-	private float shown;
+	private float timeShown;
 
 	void Update()
 	{
 		EventDescControl control = GetComponent<EventDescControl>();
 		if (!GetComponent<Animator>().GetBool("isEnabled")) {
-			shown = 0f;
+			timeShown = 0f;
 			control.setEventTextReadyToShow();
 		} else {
-			shown += Time.deltaTime;
-			if (shown >= showTime) {
+			timeShown += Time.deltaTime;
+			if (timeShown >= showTime) {
 				control.disableAnim();
 			}
 		}
