@@ -10,7 +10,7 @@ public class HealthBarControl : MonoBehaviour {
 	public EasyFontTextMesh healthText;
 	public Transform healthBar,healthBarBg;
 	public EasyFontTextMesh posText;
-	private BaseCarControl playerCarControl;
+	private BaseCarControl carControl;
 	private Material healthMat;
 	public GameObject healthBarContainer;
 	public Transform autoScaleTrans;
@@ -23,14 +23,14 @@ public class HealthBarControl : MonoBehaviour {
 	private Transform posTextTrans;	
 	// Use this for initialization
 	void Start () {
-		playerCarControl=transform.root.GetComponent<BaseCarControl>();		
+		carControl=transform.root.GetComponent<BaseCarControl>();		
 		camera=GameObject.FindGameObjectWithTag("MainCamera").transform;
 		// Reading renderer.material gives this bar its own material copy, so colour changes don't
 		// spread to other bars.
 		healthMat=healthBar.renderer.material;				
 		
 		greenColor=new Color(0,0.2f,0);
-		if(playerCarControl.carType==CarType.RIVAL){
+		if(carControl.carType==CarType.RIVAL){
 			if(GameData.CURRENT_GAME_TYPE == GameType.RACE){
 				autoScaleTrans.renderer.enabled=false;
 				posText.transform.gameObject.SetActive(true);
@@ -46,22 +46,22 @@ public class HealthBarControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Health is used as a 0-1 fraction: bar scale, percent text, and red below 0.5.
-		if(playerCarControl.health!=oldVal){
-			oldVal=playerCarControl.health;
+		if(carControl.health!=oldVal){
+			oldVal=carControl.health;
 			visibleCount=0;
 		}
 		visibleCount+=Time.deltaTime;
 		if(GameData.CURRENT_GAME_STATE == GameState.PLAY || GameData.CURRENT_GAME_STATE == GameState.GAMOVERPREPARE)
 		{
-			if((visibleCount<maxVisibleVal || (!autoHide && playerCarControl.health>0))){
+			if((visibleCount<maxVisibleVal || (!autoHide && carControl.health>0))){
 				if(!healthBarContainer.activeSelf){
 					healthBarContainer.SetActive(true);
 				}
 				
-				healthBar.localScale=new Vector3(playerCarControl.health,healthBar.localScale.y,healthBar.localScale.z);
+				healthBar.localScale=new Vector3(carControl.health,healthBar.localScale.y,healthBar.localScale.z);
 				// At health 0.25 the bar's x scale is 0.25 and its x offset is 0.75.
-				healthBar.localPosition=new Vector3(1-playerCarControl.health,healthBar.localPosition.y,healthBar.localPosition.z);
-				if(playerCarControl.health<0.5f){
+				healthBar.localPosition=new Vector3(1-carControl.health,healthBar.localPosition.y,healthBar.localPosition.z);
+				if(carControl.health<0.5f){
 					healthMat.SetColor("_Color",Color.red);
 				}
 				else{
@@ -70,7 +70,7 @@ public class HealthBarControl : MonoBehaviour {
 				
 				if(healthText){
 					// The cast truncates, so 0.999 shows as 99.
-					healthText.Text="HEALTH %"+(int)(100*playerCarControl.health);
+					healthText.Text="HEALTH %"+(int)(100*carControl.health);
 				}
 				
 				if(distanceScaling && autoScaleTrans){
@@ -83,7 +83,7 @@ public class HealthBarControl : MonoBehaviour {
 				
 				transform.LookAt(camera.position);
 				
-				if(playerCarControl.carType==CarType.RIVAL && GameData.CURRENT_GAME_TYPE ==GameType.RACE){
+				if(carControl.carType==CarType.RIVAL && GameData.CURRENT_GAME_TYPE ==GameType.RACE){
 					// Race position is recomputed only every fifth frame.
 					if(Time.frameCount%5==0){
 						if(GameData.CURRENT_GAME_MODE == GameMode.SINGLE){
@@ -91,7 +91,7 @@ public class HealthBarControl : MonoBehaviour {
 							// finish distance is larger. Its own entry never counts, so the result
 							// stays within 1-4 for four racers.
 							int localIndex=4;
-							float localVal=GameIstatistics.racersFinishDistance[playerCarControl.raceIndex];							
+							float localVal=GameIstatistics.racersFinishDistance[carControl.raceIndex];							
 							for(var i=0;i<4;i++){								
 								if(localVal < GameIstatistics.racersFinishDistance[i] && !GameIstatistics.racersFinished[i]){
 									localIndex--;

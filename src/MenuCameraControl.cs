@@ -147,7 +147,7 @@ public class MenuCameraControl : MonoBehaviour
 		}
 
 		// Runs after the state move so the small random sway rides on top of every view.
-		applyRandomPosition ();
+		applyRandomRotation ();
 	}
 
 	public BaseCarControl generateCar()
@@ -304,7 +304,7 @@ public class MenuCameraControl : MonoBehaviour
 		return val * scnCoefW;
 	}
 
-	private void getRandomPosition()
+	private void getRandomRotation()
 	{
 		float mul = 1f;
 		// Components are not normalised; only the Euler angles taken from this value are used,
@@ -312,14 +312,14 @@ public class MenuCameraControl : MonoBehaviour
 		randomRotation = new Quaternion(UnityEngine.Random.Range(-mul,mul),UnityEngine.Random.Range(-mul,mul),UnityEngine.Random.Range(-mul * 0.25f,mul * 0.25f),UnityEngine.Random.Range(-mul,mul));
 	}
 
-	private void applyRandomPosition()
+	private void applyRandomRotation()
 	{
 		randomTimeout += Time.deltaTime;
 		if (randomTimeout > randomWait) {
 			// A new sway target is picked after a random 0.25 to 2 seconds.
 			randomWait = UnityEngine.Random.RandomRange(0.25f,2f);
 			randomTimeout = 0f;
-			getRandomPosition();
+			getRandomRotation();
 		}
 		// Blend strength grows with time since the last pick, from 0.007 up toward 0.021 per
 		// second at the 2 second cap.
